@@ -1,0 +1,16 @@
+using ClubManagerPRO.Helpers;
+using ClubManagerPRO.Models;
+using CommunityToolkit.Mvvm.ComponentModel;
+using System.Diagnostics.CodeAnalysis;
+
+namespace ClubManagerPRO.ViewModels.Details
+{
+    [QueryProperty(nameof(PaymentDetails), nameof(PaymentDetails))]
+    public partial class PaymentModalPageViewModal : BaseViewModel
+    {
+        [ObservableProperty]
+        private PaymentDetails _paymentDetails;
+
+        public PaymentModalPageViewModal() { }
+    }
+}

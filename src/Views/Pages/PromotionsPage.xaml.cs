@@ -1,0 +1,31 @@
+using ClubManagerPRO.Toolkit;
+using ClubManagerPRO.ViewModels.Pages;
+using ClubManagerPRO.Views.Popups;
+
+namespace ClubManagerPRO.Views.Pages
+{
+    public partial class PromotionsPage : ContentPage
+    {
+        /// <summary>
+        /// Kept so the decline handler can reach the same view model the bindings use without
+        /// casting BindingContext.
+        /// </summary>
+        private readonly PromotionsPageViewModel _promotionsPageViewModel;
+        
+        public PromotionsPage(PromotionsPageViewModel promotionsPageViewModel)
+        {
+            InitializeComponent();
+            // InitializeComponent must run first, so the XAML-built bindings exist before the
+            // context is set.
+            BindingContext = _promotionsPageViewModel = promotionsPageViewModel;
+        }
+
+        /// <summary>
+        /// Decline only closes the payment panel. Nothing is paid or sent.
+        /// </summary>
+        private void Decline(object sender, EventArgs e)
+        {
+            _promotionsPageViewModel.IsPaymentsOpen = false;
+        }
+    }
+}
