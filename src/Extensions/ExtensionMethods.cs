@@ -1,3 +1,5 @@
+using ClubManagerPRO.Helpers;
+
 namespace ClubManagerPRO.Extensions
 {
     public static class ExtensionMethods
@@ -13,13 +15,18 @@ namespace ClubManagerPRO.Extensions
             return dt.FirstDayOfWeek(DayOfWeek.Monday).AddDays(6);
         }
 
-        public static bool GetValueOrDefaultBoolMode<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, bool defaultValue)
+        public static bool GetValueOrDefaultBoolMode<TKey, TValue>(this IDictionary<TKey, TValue> dictionary, TKey key, bool defaultValue = false)
         {
             if(!dictionary.TryGetValue(key, out TValue value))
             {
                 return defaultValue;
             }
             return value.Equals("1");
+        }
+
+        public static string ProcessNumberString(this Constants.ControllMultipleBookingType type)
+        {
+            return ((int)type).ToString();
         }
     }
 }

@@ -481,7 +481,7 @@ namespace ClubManagerPRO.Helpers
 			List<Reservation> reservations,
 			int idCourse,
 			short maxBookDayOfCourse,
-			 bool isSuccess)
+			 out bool isSuccess)
 		{
 			var resultBook = new ResultBookedFunction
 			{
@@ -511,7 +511,7 @@ namespace ClubManagerPRO.Helpers
 				resultBook.HasError = true;
 			}
 
-			// The parameter is passed by value, so this assignment is not seen by the caller.
+			// The caller reads this through the out parameter: true when the limit is reached.
 			isSuccess = !resultBook.IsSuccess;
 			return resultBook;
 		}
@@ -520,7 +520,7 @@ namespace ClubManagerPRO.Helpers
 			List<Reservation> reservations,
 			int idCourse,
 			short maxBookWeekOfCourse,
-			bool isSuccessW)
+			out bool isSuccessW)
 		{
 			var resultBook = new ResultBookedFunction
 			{
@@ -555,7 +555,7 @@ namespace ClubManagerPRO.Helpers
 				resultBook.HasError = true;
 			}
 
-			// The parameter is passed by value, so this assignment is not seen by the caller.
+			// The caller reads this through the out parameter: true when the limit is reached.
 			isSuccessW = !resultBook.IsSuccess;
 			return resultBook;
 		}

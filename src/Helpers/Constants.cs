@@ -26,6 +26,12 @@ namespace ClubManagerPRO.Helpers
             Controlla_TipoMultiPrenotazione = 8
         }
 
+        public enum ControllMultipleBookingType
+        {
+            ControllPlatforms = 0,
+            ControllOnBookingDay = 1
+        }
+
         public enum StateReservations
         {
             NotAccepted = 0,

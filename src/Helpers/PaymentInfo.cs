@@ -9,6 +9,12 @@ namespace ClubManagerPRO.Helpers
         public bool IsSubscription { get; set; }
     }
 
+    public static class PaymentType
+    {
+        public const int Paypal = 11;
+        public const int Stripe = 12;
+    }
+
     public class PaymentDetails
     {
         public string TipoPagamento { get; set; }

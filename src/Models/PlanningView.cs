@@ -12,7 +12,7 @@ namespace ClubManagerPRO.Models
     /// Schedule entry for one lesson, deserialized from JSON; the observable fields below carry
     /// per-row UI state that the view can change after loading.
     /// </summary>
-    public class PlanningView : ObservableObject
+    public partial class PlanningView : ObservableObject
     {
         public int Id { get; set; }
 

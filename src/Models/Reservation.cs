@@ -5,7 +5,7 @@ using Newtonsoft.Json;
 
 namespace ClubManagerPRO.Models
 {
-    public class Reservation : ObservableObject
+    public partial class Reservation : ObservableObject
     {
         [ObservableProperty]
         public bool _isSelected;

@@ -1,4 +1,3 @@
-using ClubManagerPRO.Helpers.Enum;
 
 namespace ClubManagerPRO.ViewModels;
 

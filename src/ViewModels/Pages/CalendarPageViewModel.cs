@@ -20,7 +20,7 @@ using static ClubManagerPRO.Helpers.Constants;
 namespace ClubManagerPRO.ViewModels.Pages;
 
 [QueryProperty("CalendarId", "CalendarId")]
-public partial class CalendarPageViewModel : Bases.BaseViewModel
+public partial class CalendarPageViewModel : BaseViewModel
 {
     [ObservableProperty]
     ObservableCollection<Calendar> calendars;

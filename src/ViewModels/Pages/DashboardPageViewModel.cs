@@ -27,8 +27,8 @@ namespace ClubManagerPRO.ViewModels.Pages
         List<Calendar> calendars;
 
         /// <summary>
-        /// UserInfo is copied from App.UserDetails once, at construction; later changes to
-        /// App.UserDetails are not picked up here.
+        /// UserInfo is copied from App.UserDetails at construction and again on every sync, so a
+        /// new login shows the new user.
         /// </summary>
         public DashboardPageViewModel()
         {
@@ -44,6 +44,7 @@ namespace ClubManagerPRO.ViewModels.Pages
         {
             try
             {
+                UserInfo = App.UserDetails;
                 await DataService.GetGymInfoAsync();
 
                 // Attività

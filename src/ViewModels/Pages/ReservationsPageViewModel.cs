@@ -1,8 +1,5 @@
-using ClubManagerPRO.Dto;
 using ClubManagerPRO.Helpers;
-using ClubManagerPRO.Interfaces;
 using ClubManagerPRO.Models;
-using ClubManagerPRO.Platforms.Android.Interface;
 using ClubManagerPRO.Services;
 using ClubManagerPRO.Views;
 using CommunityToolkit.Maui.Alerts;
@@ -14,7 +11,6 @@ using Microsoft.Maui.Storage;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Plugin.Firebase.CloudMessaging;
-using ClubManagerPRO.Converters;
 using System.Net.Http.Json;
 using CommunityToolkit.Mvvm.ComponentModel;
 using System.Collections.ObjectModel;

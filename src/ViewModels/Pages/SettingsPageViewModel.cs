@@ -1,5 +1,3 @@
-using ClubManagerPRO.Converters;
-using ClubManagerPRO.Data;
 using ClubManagerPRO.Helpers;
 using ClubManagerPRO.Models;
 using ClubManagerPRO.Services;

@@ -1,6 +1,4 @@
-using ClubManagerPRO.Dependencies;
 using ClubManagerPRO.Helpers;
-using ClubManagerPRO.Interfaces;
 using ClubManagerPRO.Models;
 using ClubManagerPRO.Services;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -9,7 +7,6 @@ using Microsoft.Maui.Controls.PlatformConfiguration;
 using Microsoft.Maui.Dispatching;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ClubManagerPRO.Converters;
 using static ClubManagerPRO.Helpers.Constants;
 using System.Collections.ObjectModel;
 using Realms;

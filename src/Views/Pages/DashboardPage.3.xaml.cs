@@ -6,24 +6,6 @@ namespace ClubManagerPRO.Views.Pages
 {
     public partial class DashboardPage : ContentPage
     {
-        DashboardPageViewModel _viewModel;
-
-        public DashboardPage(DashboardPageViewModel viewModel)
-        {
-            this.InitializeComponent();
-            // The model is kept in a field as well as in BindingContext so OnAppearing can hand it
-            // the carousel template.
-            BindingContext = this._viewModel = viewModel;
-        }
-
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-
-            // This runs on every appearance, so the model gets a new template each time the page
-            // is shown, not only on first load.
-            this._viewModel.CarouselDataTemplate = DummyCarousel();
-        }
 
         DataTemplate UserInfoTemplate()
         {

@@ -1,0 +1,107 @@
+using System.Net;
+using System.Net.Sockets;
+using ClubManagerPRO;
+using ClubManagerPRO.Helpers;
+using GymApp.Platform;
+using Microsoft.AspNetCore.Builder;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GymApp.Tests;
+
+/// <summary>
+/// The app as the host starts it, against the server replacement started in this process on a
+/// loopback port. Each session gets the server's data afresh and a new preferences file (the
+/// phone's storage), unless it is started again on the same storage.
+/// </summary>
+public sealed class AppSession : IDisposable
+{
+    static readonly string Url = StartUrl();
+    static WebApplication server;
+
+    public Phone Phone { get; }
+
+    public Screen Screen { get; }
+
+    public string PreferencesFile { get; }
+
+    AppSession(string preferencesFile)
+    {
+        PreferencesFile = preferencesFile;
+        Phone = Phone.Start(MauiProgram.CreateMauiApp, preferencesFile);
+        Screen = new Screen(Phone);
+    }
+
+    static string StartUrl()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        var url = $"http://127.0.0.1:{port}";
+        Constants.RestUrl = url + "/api/";
+        return url;
+    }
+
+    /// <summary>Restarts the server on fresh data (optionally with short-lived access tokens).</summary>
+    public static void ResetServer(int tokenSeconds = 900)
+    {
+        server?.StopAsync().GetAwaiter().GetResult();
+        server = GymBackend.Server.Create(new[] { "--urls", Url, "--token-seconds", tokenSeconds.ToString() });
+        server.StartAsync().GetAwaiter().GetResult();
+    }
+
+    /// <summary>A fresh server and a phone with empty storage: the app opens at the login page.</summary>
+    public static AppSession Fresh(int tokenSeconds = 900)
+    {
+        ResetServer(tokenSeconds);
+        return new AppSession(Path.Combine(Path.GetTempPath(), $"gymapp-test-{Guid.NewGuid():N}.json"));
+    }
+
+    /// <summary>The app started again on the same phone storage.</summary>
+    public AppSession Restart()
+    {
+        Phone.Stop();
+        return new AppSession(PreferencesFile);
+    }
+
+    /// <summary>A fresh session logged in as the given member, on the dashboard.</summary>
+    public static AppSession LoggedIn(string username = "mario", string password = "secret")
+    {
+        var session = Fresh();
+        session.Do($"type Username {username}", $"type Password {password}", "tap Sign in");
+        session.WaitFor("Club Demo");
+        return session;
+    }
+
+    /// <summary>Runs the commands as typed at the host; answers the screen after the last.</summary>
+    public string Do(params string[] commands)
+    {
+        string screen = "";
+        foreach (var command in commands)
+        {
+            screen = Screen.Execute(command);
+            Assert.False(screen.StartsWith("error:"), $"{command}: {screen}\n{Screen.Render()}");
+            Assert.Null(Phone.Ui.Crash);
+        }
+        return screen;
+    }
+
+    /// <summary>Waits until the screen shows the text, and answers the screen.</summary>
+    public string WaitFor(string text, int seconds = 15)
+    {
+        var until = DateTime.UtcNow.AddSeconds(seconds);
+        string screen;
+        while (!(screen = Screen.Render()).Contains(text) && DateTime.UtcNow < until)
+            Thread.Sleep(100);
+        Assert.Null(Phone.Ui.Crash);
+        Assert.Contains(text, screen);
+        return screen;
+    }
+
+    public void Dispose()
+    {
+        Phone.Stop();
+        File.Delete(PreferencesFile);
+    }
+}
