@@ -1,4 +1,5 @@
 using ClubManagerPRO.ViewModels;
+using ClubManagerPRO.Views.Details;
 
 namespace ClubManagerPRO;
 
@@ -8,5 +9,7 @@ public partial class AppShell : Shell
    {
       InitializeComponent();
       BindingContext = appShellViewModel;
+
+      Routing.RegisterRoute(nameof(WodDetailPage), typeof(WodDetailPage));
    }
 }

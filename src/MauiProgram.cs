@@ -1,6 +1,8 @@
 using ClubManagerPRO.ViewModels;
+using ClubManagerPRO.ViewModels.Details;
 using ClubManagerPRO.ViewModels.Pages;
 using ClubManagerPRO.ViewModels.Startup;
+using ClubManagerPRO.Views.Details;
 using ClubManagerPRO.Views.Pages;
 using ClubManagerPRO.Views.Startup;
 using CommunityToolkit.Maui;
@@ -29,6 +31,25 @@ public static class MauiProgram
       builder.Services.AddTransient<LoginPageViewModel>();
       builder.Services.AddTransient<DashboardPage>();
       builder.Services.AddTransient<DashboardPageViewModel>();
+      builder.Services.AddTransient<CertificatesPage>();
+      builder.Services.AddTransient<CertificatesPageViewModel>();
+      builder.Services.AddTransient<NewsPage>();
+      builder.Services.AddTransient<NewsPageViewModel>();
+      builder.Services.AddTransient<NotificationsPage>();
+      builder.Services.AddTransient<NotificationsPageViewModel>();
+      builder.Services.AddTransient<StaffPage>();
+      builder.Services.AddTransient<StaffPageViewModel>();
+      builder.Services.AddTransient<InfoPalestraPage>();
+      builder.Services.AddTransient<InfoPalestraPageViewModel>();
+      builder.Services.AddTransient<ContactsPage>();
+      builder.Services.AddTransient<ContactsPageViewModel>();
+      builder.Services.AddTransient<WodDetailPage>();
+      builder.Services.AddTransient<WodDetailPageViewModel>();
+      builder.Services.AddTransient<WodHistoryPage>();
+      builder.Services.AddTransient<WodHistoryPageViewModel>();
+      builder.Services.AddTransient<QRCodePage>();
+      builder.Services.AddTransient<SettingsPage>();
+      builder.Services.AddTransient<SettingsPageViewModel>();
 
       return builder.Build();
    }

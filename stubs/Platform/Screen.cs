@@ -64,7 +64,7 @@ public sealed class Screen(Phone phone)
                 text.AppendLine($"{pad}[{editor.Placeholder}: {editor.Text}]");
                 return;
             case Button button:
-                text.AppendLine($"{pad}[{button.Text}]");
+                text.AppendLine($"{pad}[{Shown(button.Text)}]");
                 return;
             case ImageButton imageButton:
                 text.AppendLine($"{pad}[{NameOf(imageButton)}]");
@@ -82,9 +82,12 @@ public sealed class Screen(Phone phone)
             case WebView web:
                 text.AppendLine($"{pad}(web page {(web.Source as UrlWebViewSource)?.Url})");
                 return;
-            case ItemsView items:
-                foreach (var item in RealizedItems(items))
+            case ItemsView or ListView:
+                foreach (var item in RealizedItems((View)view))
                     Write(item, text, depth);
+                return;
+            case Image { Source: StreamImageSource }:
+                text.AppendLine($"{pad}(image)");
                 return;
         }
         Children(view, text, depth);
@@ -98,12 +101,18 @@ public sealed class Screen(Phone phone)
     }
 
     /// <summary>
-    /// A collection or carousel makes its item views only on a platform: here the carousel shows
-    /// its current item and a collection all of its items, made from their template.
+    /// A list, collection or carousel makes its item views only on a platform: here the carousel
+    /// shows its current item and the others all of their items, made from their template.
     /// </summary>
-    static IEnumerable<View> RealizedItems(ItemsView items)
+    static IEnumerable<View> RealizedItems(View items)
     {
-        var source = items.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+        var (itemsSource, itemTemplate) = items switch
+        {
+            ItemsView view => (view.ItemsSource, view.ItemTemplate),
+            ListView list => (list.ItemsSource, list.ItemTemplate),
+            _ => (null, null)
+        };
+        var source = itemsSource?.Cast<object>().ToList() ?? new List<object>();
         if (items is CarouselView carousel)
             source = carousel.CurrentItem != null ? new List<object> { carousel.CurrentItem } : source.Take(1).ToList();
         var cache = Realized.GetOrCreateValue(items);
@@ -111,7 +120,7 @@ public sealed class Screen(Phone phone)
         {
             if (!cache.TryGetValue(item, out var view))
             {
-                var template = items.ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : items.ItemTemplate;
+                var template = itemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, items) : itemTemplate;
                 if (template == null)
                     continue;
                 var content = template.CreateContent();
@@ -124,14 +133,18 @@ public sealed class Screen(Phone phone)
         }
     }
 
-    static readonly System.Runtime.CompilerServices.ConditionalWeakTable<ItemsView, Dictionary<object, View>> Realized = new();
+    static readonly System.Runtime.CompilerServices.ConditionalWeakTable<View, Dictionary<object, View>> Realized = new();
 
     static string TextOf(Label label) =>
-        label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+        Shown(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text);
+
+    /// <summary>Icon-font glyphs (private-use characters) are shown by their code: &lt;f232&gt;.</summary>
+    static string Shown(string text) =>
+        text == null ? null : string.Concat(text.Select(c => c is >= '\uE000' and <= '\uF8FF' ? $"<{(int)c:x}>" : c.ToString()));
 
     static string NameOf(ImageButton button) => button.Source switch
     {
-        FontImageSource font => $"icon {string.Join(" ", font.Glyph?.Select(c => ((int)c).ToString("x")) ?? Array.Empty<string>())}",
+        FontImageSource font => Shown(font.Glyph),
         FileImageSource file => $"image {file.File}",
         _ => string.IsNullOrEmpty(button.StyleId) ? "image" : button.StyleId
     };
@@ -247,7 +260,7 @@ public sealed class Screen(Phone phone)
             {
                 switch (view)
                 {
-                    case Button button when Matches(button.Text, what):
+                    case Button button when Matches(Shown(button.Text), what):
                         actions.Add(button.SendClicked);
                         break;
                     case ImageButton imageButton when Matches(NameOf(imageButton), what):
@@ -334,8 +347,8 @@ public sealed class Screen(Phone phone)
             if (!view.IsVisible)
                 continue;
             yield return view;
-            IEnumerable<View> children = view is ItemsView items
-                ? RealizedItems(items)
+            IEnumerable<View> children = view is ItemsView or ListView
+                ? RealizedItems(view)
                 : ((IVisualTreeElement)view).GetVisualChildren().OfType<View>();
             foreach (var child in children.Reverse())
                 stack.Push(child);
