@@ -1,5 +1,6 @@
 using ClubManagerPRO.ViewModels;
 using ClubManagerPRO.Views.Details;
+using ClubManagerPRO.Views.Pages;
 
 namespace ClubManagerPRO;
 
@@ -11,5 +12,6 @@ public partial class AppShell : Shell
       BindingContext = appShellViewModel;
 
       Routing.RegisterRoute(nameof(WodDetailPage), typeof(WodDetailPage));
+      Routing.RegisterRoute(nameof(CalendarPage), typeof(CalendarPage));
    }
 }

@@ -31,6 +31,10 @@ public static class MauiProgram
       builder.Services.AddTransient<LoginPageViewModel>();
       builder.Services.AddTransient<DashboardPage>();
       builder.Services.AddTransient<DashboardPageViewModel>();
+      builder.Services.AddTransient<CalendarsPage>();
+      builder.Services.AddTransient<CalendarsPageViewModel>();
+      builder.Services.AddTransient<CalendarPage>();
+      builder.Services.AddTransient<CalendarPageViewModel>();
       builder.Services.AddTransient<CertificatesPage>();
       builder.Services.AddTransient<CertificatesPageViewModel>();
       builder.Services.AddTransient<NewsPage>();

@@ -360,7 +360,8 @@ public sealed class Club
             TimeOnly.FromDateTime(now) >= TimeOnly.Parse(from, CultureInfo.InvariantCulture) && TimeOnly.FromDateTime(now) < TimeOnly.Parse(to, CultureInfo.InvariantCulture);
         foreach (var lesson in lessons)
         {
-            var reservation = Reservations(user).Cast<JObject>().FirstOrDefault(r => (string)r["IdPrenotazione"] == (string)lesson["id_prenotazione"]);
+            var reservation = List("Prenotazioni").Cast<JObject>().FirstOrDefault(r =>
+                (int)r["IdDatiRegistrazione"] == UserId(user) && (string)r["IdPrenotazione"] == (string)lesson["id_prenotazione"]);
             if (reservation == null || (int)reservation["StatoPrenotazione"] is not (1 or 2) || noCancelWindow)
                 continue;
             var start = DateTime.Parse($"{reservation["DataPrenotazione"]}T{reservation["OraInizio"]}", CultureInfo.InvariantCulture);

@@ -67,6 +67,16 @@ public sealed class Phone
                 if (e.PropertyName is nameof(Shell.CurrentState) or nameof(Shell.CurrentItem))
                     uiThread.Dispatch(ShowCurrentContent);
             };
+        // A carousel scrolls on the platform (it takes scroll requests only with a handler): here
+        // a request moves it to the item at once.
+        App.DescendantAdded += (s, e) =>
+        {
+            if (e.Element is CarouselView carousel && carousel.Handler == null)
+            {
+                carousel.Handler = new StubHandler(context, carousel);
+                carousel.ScrollToRequested += (sender, request) => carousel.Position = request.Index;
+            }
+        };
         ((IWindow)Window).Created();
         ((IWindow)Window).Activated();
         ShowCurrentContent();

@@ -102,7 +102,7 @@ public sealed class Screen(Phone phone)
 
     /// <summary>
     /// A list, collection or carousel makes its item views only on a platform: here the carousel
-    /// shows its current item and the others all of their items, made from their template.
+    /// shows the item at its position and the others all of their items, made from their template.
     /// </summary>
     static IEnumerable<View> RealizedItems(View items)
     {
@@ -114,7 +114,7 @@ public sealed class Screen(Phone phone)
         };
         var source = itemsSource?.Cast<object>().ToList() ?? new List<object>();
         if (items is CarouselView carousel)
-            source = carousel.CurrentItem != null ? new List<object> { carousel.CurrentItem } : source.Take(1).ToList();
+            source = source.Skip(Math.Max(carousel.Position, 0)).Take(1).ToList();
         var cache = Realized.GetOrCreateValue(items);
         foreach (var item in source)
         {
@@ -253,35 +253,46 @@ public sealed class Screen(Phone phone)
                 phone.AnswerAlert(Matches(alert.Accept, what));
                 return;
             }
-            var actions = new List<Action>();
-            foreach (var item in ToolbarItems(phone.CurrentPage).Where(t => Matches(t.Text, what)))
-                actions.Add(() => ((IMenuItemController)item).Activate());
-            foreach (var view in All(phone.CurrentPage))
-            {
-                switch (view)
-                {
-                    case Button button when Matches(Shown(button.Text), what):
-                        actions.Add(button.SendClicked);
-                        break;
-                    case ImageButton imageButton when Matches(NameOf(imageButton), what):
-                        actions.Add(() => ((IButton)imageButton).Clicked());
-                        break;
-                    case RadioButton radio when Matches(radio.Content?.ToString(), what):
-                        actions.Add(() => radio.IsChecked = true);
-                        break;
-                    case Label label when Matches(TextOf(label), what):
-                        var action = TapActionFor(label);
-                        if (action != null)
-                            actions.Add(action);
-                        break;
-                }
-            }
-            foreach (var entry in MenuEntries().Where(m => Matches(m.Text, what)))
-                actions.Add(() => _ = entry.Open());
+            // The exact text first; else a text that begins with it (a countdown in a button).
+            var actions = Tappable(what, exact: true);
+            if (actions.Count == 0)
+                actions = Tappable(what, exact: false);
             if (actions.Count < index)
                 throw new InvalidOperationException($"nothing to tap showing \"{what}\"" + (actions.Count > 0 ? $" #{index} (found {actions.Count})" : ""));
             actions[index - 1]();
         });
+    }
+
+    List<Action> Tappable(string what, bool exact)
+    {
+        bool Matches(string shown, string wanted) =>
+            exact ? Screen.Matches(shown, wanted) : shown != null && shown.Trim().StartsWith(wanted.Trim(), StringComparison.OrdinalIgnoreCase);
+        var actions = new List<Action>();
+        foreach (var item in ToolbarItems(phone.CurrentPage).Where(t => Matches(t.Text, what)))
+            actions.Add(() => ((IMenuItemController)item).Activate());
+        foreach (var view in All(phone.CurrentPage))
+        {
+            switch (view)
+            {
+                case Button button when Matches(Shown(button.Text), what):
+                    actions.Add(button.SendClicked);
+                    break;
+                case ImageButton imageButton when Matches(NameOf(imageButton), what):
+                    actions.Add(() => ((IButton)imageButton).Clicked());
+                    break;
+                case RadioButton radio when Matches(radio.Content?.ToString(), what):
+                    actions.Add(() => radio.IsChecked = true);
+                    break;
+                case Label label when Matches(TextOf(label), what):
+                    var action = TapActionFor(label);
+                    if (action != null)
+                        actions.Add(action);
+                    break;
+            }
+        }
+        foreach (var entry in MenuEntries().Where(m => Matches(m.Text, what)))
+            actions.Add(() => _ = entry.Open());
+        return actions;
     }
 
     /// <summary>

@@ -67,6 +67,7 @@ public partial class CalendarPageViewModel : BaseViewModel
     List<Models.Block> blocksList;
     int _index;
     int IdCalendar;
+    string filterOption = "tutte";
 
     public readonly Microsoft.Maui.Dispatching.IDispatcherTimer timer;
     int cd;
@@ -285,6 +286,16 @@ public partial class CalendarPageViewModel : BaseViewModel
             }
         }
 
+        // The option chosen in the filter menu narrows the day's lessons.
+        lessonList = filterOption switch
+        {
+            "prenotabili" => lessonList.Where(l => l.IsNotBooked && l.IdPrenotazione == null).ToList(),
+            "noprenotabiliapp" => lessonList.Where(l => !l.FlagPrenotabileApp).ToList(),
+            "prenotate" => lessonList.Where(l => l.Stato == AppResources.Booked).ToList(),
+            "riserva" => lessonList.Where(l => l.Stato == AppResources.ReservationReserve).ToList(),
+            _ => lessonList
+        };
+
         // This index must already exist; Init adds one list per header day before any day is
         // loaded.
         CourseListDays[index] = lessonList;
@@ -312,6 +323,8 @@ public partial class CalendarPageViewModel : BaseViewModel
     private void TapOptions(string option)
     {
         IsOptionsPopupOpen = false;
+        filterOption = option;
+        InitDay(_index);
     }
 
     [RelayCommand]

@@ -11,12 +11,9 @@ namespace ClubManagerPRO.Views.Pages
     [XamlFilePath("Views/Pages/CalendarPage.xaml")]
     public partial class CalendarPage : ContentPage
     {
-        public CalendarPage()
+        private DataTemplate CreateCalendarItemTemplate()
         {
-            InitializeComponent();
-            // Built after InitializeComponent so calendarsPopup and CalendarListView exist when
-            // the template runs.
-            CalendarListView.ItemTemplate = new DataTemplate(() =>
+            return new DataTemplate(() =>
             {
                 Button button = new Button
                 {

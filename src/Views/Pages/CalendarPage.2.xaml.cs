@@ -9,12 +9,6 @@ namespace ClubManagerPRO.Views.Pages
 {
     public partial class CalendarPage : ContentPage
     {
-        public CalendarPage()
-        {
-            InitializeComponent();
-            Title = "Calendario";
-        }
-
         /// <summary>
         /// Returns object so it can serve as a DataTemplate factory; each call builds a new list
         /// and a new behaviour instance.
@@ -41,8 +35,8 @@ namespace ClubManagerPRO.Views.Pages
             listView.SetBinding(SfListView.ItemsSourceProperty, new Binding("."));
             listView.Behaviors.Add(new SfListViewCalendarBehavior());
 
-            listView.GroupHeaderTemplate = new DataTemplate(LoadGroupHeaderTemplate);
-            listView.ItemTemplate = new DataTemplate(LoadItemTemplate);
+            listView.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            listView.ItemTemplate = CreatePlanningTemplate();
 
             container.Children.Add(listView);
             return container;

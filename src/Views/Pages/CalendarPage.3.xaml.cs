@@ -1,17 +1,10 @@
 using ClubManagerPRO.ViewModels.Pages;
 using ClubManagerPRO.Models;
-using Syncfusion.Maui.DataSource.Extensions;
 
 namespace ClubManagerPRO.Views.Pages
 {
     public partial class CalendarPage : ContentPage
     {
-        public CalendarPage(CalendarViewModel viewModel)
-        {
-            InitializeComponent();
-            BindingContext = viewModel;
-        }
-
         private DataTemplate CreateGroupHeaderTemplate()
         {
             // The factory runs for each header, so no two headers share a label.

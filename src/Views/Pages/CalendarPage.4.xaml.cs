@@ -2,9 +2,7 @@ using ClubManagerPRO.ViewModels.Pages;
 using ClubManagerPRO.Models;
 using Syncfusion.Maui.Popup;
 using Syncfusion.Maui.ListView;
-using Syncfusion.Maui.ListView.Helpers;
 using Syncfusion.Maui.Core;
-using ClubManagerPRO.Resources.Lang;
 using ClubManagerPRO.Extensions;
 using CommunityToolkit.Maui.Behaviors;
 
@@ -12,11 +10,6 @@ namespace ClubManagerPRO.Views.Pages;
 
 public partial class CalendarPage : ContentPage
 {
-  public CalendarPage()
-  {
-     
-	}
-
 	/// <summary>
 	/// The cast throws InvalidCastException if the key exists but holds a value of another type.
 	/// </summary>

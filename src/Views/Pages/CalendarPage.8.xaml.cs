@@ -9,15 +9,6 @@ namespace ClubManagerPRO.Views.Pages;
 
 public partial class CalendarPage : ContentPage
 {
-    public CalendarPage()
-    {
-        // Named popups exist only after this call, so they are configured afterwards.
-        InitializeComponent();
-        ConfigConfirmationPopup();
-        ConfigConfirmationReservationPopup();
-        PopupReservationHistory.ExceptionOccurred += ClubManagerPRO.Helpers.SyncfusionExceptionLogger.LogSyncfusionException;
-    }
-
     private DataTemplate CreateReservationConfirmationButtonsTemplate()
     {
         // The factory runs for each template instantiation, so each popup gets its own buttons and

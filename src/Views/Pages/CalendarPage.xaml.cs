@@ -5,10 +5,10 @@ namespace ClubManagerPRO.Views.Pages;
 public partial class CalendarPage : ContentPage
 {
 	private readonly CalendarPageViewModel _calendarPageViewModel;
-    public CalendarPage()
+    public CalendarPage(CalendarPageViewModel calendarPageViewModel)
 	{
 		InitializeComponent();
-		_calendarPageViewModel = new();
+		_calendarPageViewModel = calendarPageViewModel;
 		BindingContext = _calendarPageViewModel;
 		// The calendar selector is hidden when Calendars holds zero or one entry, since there is
 		// nothing to choose; the count is read once here, so later changes to Calendars do not
@@ -21,6 +21,10 @@ public partial class CalendarPage : ContentPage
 		_calendarPageViewModel.carouselViews = calendarViews;
 		_calendarPageViewModel.orariView = orariView;
 		calendarViews.ItemsSource = _calendarPageViewModel.CourseListDays;
+
+		var options = new ToolbarItem { Text = "Options", IconImageSource = new FontImageSource { FontFamily = "FontAwesome6ProLight", Glyph = "\uF0B0" } };
+		options.Clicked += ShowOptions;
+		ToolbarItems.Add(options);
 	}
 
     protected override async void OnAppearing()

@@ -138,7 +138,7 @@ namespace ClubManagerPRO.Views.Pages {
             xmlnsprovider1.Add(type2, new global::Microsoft.Maui.Controls.Xaml.Internals.XamlTypeResolver(xmlnamespaceresolver1, typeof(global::ClubManagerPRO.Views.Pages.CalendarPage).Assembly));
             __serviceProvider6.Add(typeof(global::Microsoft.Maui.Controls.Xaml.IXmlLineInfoProvider), new global::Microsoft.Maui.Controls.Xaml.Internals.XmlLineInfoProvider(new global::Microsoft.Maui.Controls.Xaml.XmlLineInfo(36, 77)));
             object __AdaptiveTriggerExtensionValue_1 = ((global::Microsoft.Maui.Controls.Xaml.IMarkupExtension)__StaticResourceExtension_16_Instance).ProvideValue(__serviceProvider6);
-            var_CalendarGridBorder.Background = (global::Microsoft.Maui.Controls.Brush)__AdaptiveTriggerExtensionValue_1;
+            var_CalendarGridBorder.Background = __AdaptiveTriggerExtensionValue_1 as global::Microsoft.Maui.Controls.Brush ?? new global::Microsoft.Maui.Controls.SolidColorBrush((global::Microsoft.Maui.Graphics.Color)__AdaptiveTriggerExtensionValue_1);
             var_CalendarGridBorder.SetValue(global::Microsoft.Maui.Controls.Border.StrokeThicknessProperty, 0.0);
             var_CalendarGridBorder.SetValue(global::Microsoft.Maui.Controls.View.MarginProperty, new global::Microsoft.Maui.Thickness(10.0));
             __OnIdiomExtension_5.Phone = "46";
@@ -236,7 +236,7 @@ namespace ClubManagerPRO.Views.Pages {
             xmlnsprovider4.Add(type8, new global::Microsoft.Maui.Controls.Xaml.Internals.XamlTypeResolver(xmlnamespaceresolver4, typeof(global::ClubManagerPRO.Views.Pages.CalendarPage).Assembly));
             __serviceProvider9.Add(typeof(global::Microsoft.Maui.Controls.Xaml.IXmlLineInfoProvider), new global::Microsoft.Maui.Controls.Xaml.Internals.XmlLineInfoProvider(new global::Microsoft.Maui.Controls.Xaml.XmlLineInfo(44, 25)));
             object __AdaptiveTriggerExtensionValue_4 = ((global::Microsoft.Maui.Controls.Xaml.IMarkupExtension)__StaticResourceExtension_17_Instance).ProvideValue(__serviceProvider9);
-            var_ColorBorder_1.Background = (global::Microsoft.Maui.Controls.Brush)__AdaptiveTriggerExtensionValue_4;
+            var_ColorBorder_1.Background = __AdaptiveTriggerExtensionValue_4 as global::Microsoft.Maui.Controls.Brush ?? new global::Microsoft.Maui.Controls.SolidColorBrush((global::Microsoft.Maui.Graphics.Color)__AdaptiveTriggerExtensionValue_4);
             __BindingExtension_2.Path = "ColumWidth";
             __BindingExtension_2.TypedBinding = new global::Microsoft.Maui.Controls.Internals.TypedBinding<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, int>(
                   static source_ => new(source_.ColumWidth, true),
@@ -499,7 +499,7 @@ namespace ClubManagerPRO.Views.Pages {
             xmlnsprovider7.Add(type14, new global::Microsoft.Maui.Controls.Xaml.Internals.XamlTypeResolver(xmlnamespaceresolver7, typeof(global::ClubManagerPRO.Views.Pages.CalendarPage).Assembly));
             __serviceProvider13.Add(typeof(global::Microsoft.Maui.Controls.Xaml.IXmlLineInfoProvider), new global::Microsoft.Maui.Controls.Xaml.Internals.XmlLineInfoProvider(new global::Microsoft.Maui.Controls.Xaml.XmlLineInfo(216, 35)));
             object __AdaptiveTriggerExtensionValue_7 = ((global::Microsoft.Maui.Controls.Xaml.IMarkupExtension)__StaticResourceExtension_18_Instance).ProvideValue(__serviceProvider13);
-            var_popupStyle_2.PopupBackground = (global::Microsoft.Maui.Controls.Brush)__AdaptiveTriggerExtensionValue_7;
+            var_popupStyle_2.PopupBackground = __AdaptiveTriggerExtensionValue_7 as global::Microsoft.Maui.Controls.Brush ?? new global::Microsoft.Maui.Controls.SolidColorBrush((global::Microsoft.Maui.Graphics.Color)__AdaptiveTriggerExtensionValue_7);
             var_popup.SetValue(global::Syncfusion.Maui.Popup.SfPopup.PopupStyleProperty, var_popupStyle_2);
             global::Microsoft.Maui.Controls.DataTemplate __DataTemplate_2 = var_popupHeaderTemplate;
             __DataTemplate_2_cq __DataTemplate_2_cq_Instance = new global::ClubManagerPRO.Views.Pages.CalendarPage.__DataTemplate_2_cq();
@@ -917,7 +917,7 @@ namespace ClubManagerPRO.Views.Pages {
             xmlnsprovider8.Add(type16, new global::Microsoft.Maui.Controls.Xaml.Internals.XamlTypeResolver(xmlnamespaceresolver8, typeof(global::ClubManagerPRO.Views.Pages.CalendarPage).Assembly));
             __serviceProvider14.Add(typeof(global::Microsoft.Maui.Controls.Xaml.IXmlLineInfoProvider), new global::Microsoft.Maui.Controls.Xaml.Internals.XmlLineInfoProvider(new global::Microsoft.Maui.Controls.Xaml.XmlLineInfo(262, 35)));
             object __AdaptiveTriggerExtensionValue_8 = ((global::Microsoft.Maui.Controls.Xaml.IMarkupExtension)__StaticResourceExtension_19_Instance).ProvideValue(__serviceProvider14);
-            var_popupStyle_3.PopupBackground = (global::Microsoft.Maui.Controls.Brush)__AdaptiveTriggerExtensionValue_8;
+            var_popupStyle_3.PopupBackground = __AdaptiveTriggerExtensionValue_8 as global::Microsoft.Maui.Controls.Brush ?? new global::Microsoft.Maui.Controls.SolidColorBrush((global::Microsoft.Maui.Graphics.Color)__AdaptiveTriggerExtensionValue_8);
             var_lessonsPopup.SetValue(global::Syncfusion.Maui.Popup.SfPopup.PopupStyleProperty, var_popupStyle_3);
             global::Microsoft.Maui.Controls.DataTemplate __DataTemplate_5 = var_lessonsPopupHeaderTemplate;
             __DataTemplate_5_ct __DataTemplate_5_ct_Instance = new global::ClubManagerPRO.Views.Pages.CalendarPage.__DataTemplate_5_ct();

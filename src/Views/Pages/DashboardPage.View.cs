@@ -7,6 +7,7 @@ public partial class DashboardPage : ContentPage
     // Shortcut text key and route, in the order the dashboard shows them.
     static readonly (string Text, string Route)[] Shortcuts =
     {
+        ("Calendar", "CalendarPage"),
         ("DrawerNews", "NewsPage"),
         ("DrawerWod", "DailyWodPage"),
     };
