@@ -18,7 +18,7 @@ Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(preferences)));
 var phone = Phone.Start(MauiProgram.CreateMauiApp, preferences);
 var screen = new Screen(phone);
 Console.Write(screen.Render());
-Console.WriteLine("commands: show, tap TEXT [#N], type FIELD TEXT, go ROUTE, back, dismiss, quit");
+Console.WriteLine("commands: show, tap TEXT [#N], type FIELD TEXT, go ROUTE, back, dismiss, refresh, quit");
 
 string line;
 while ((line = Console.ReadLine()) != null)

@@ -1,7 +1,7 @@
 // The phone's screen, done here as text: Render prints what the member would see on the current
 // page (title, toolbar, the visible views, open popups, the menu, a pending alert), and Execute
 // acts on a typed command as a finger would: show, tap TEXT [#N], type FIELD TEXT, go ROUTE, back,
-// dismiss.
+// dismiss (a tap outside a popup), refresh (a pull to refresh).
 using System.Reflection;
 using System.Text;
 using Map = Microsoft.Maui.Controls.Maps.Map;
@@ -198,11 +198,14 @@ public sealed class Screen(Phone phone)
                 case "back":
                     phone.Do(() => _ = phone.Shell.GoToAsync(".."));
                     break;
+                case "refresh":
+                    phone.Do(() => All(phone.CurrentPage).OfType<RefreshView>().First().IsRefreshing = true);
+                    break;
                 case "dismiss":
                     phone.Do(() => { foreach (var popup in All(phone.CurrentPage).OfType<SfPopup>().Where(p => p.IsOpen)) popup.Dismiss(); });
                     break;
                 default:
-                    return $"unknown command: {words[0]} (show, tap TEXT [#N], type FIELD TEXT, go ROUTE, back, dismiss, quit)\n";
+                    return $"unknown command: {words[0]} (show, tap TEXT [#N], type FIELD TEXT, go ROUTE, back, dismiss, refresh, quit)\n";
             }
         }
         catch (Exception ex)

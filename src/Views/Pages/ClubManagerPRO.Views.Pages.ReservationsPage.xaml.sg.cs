@@ -8,6 +8,7 @@ namespace ClubManagerPRO.Views.Pages {
 	public partial class ReservationsPage : global::Microsoft.Maui.Controls.ContentPage {
 		
 		private sealed partial class eu {
+			internal object[] parentValues;
 			internal object LoadDataTemplate() {
 				// The last parent value is the page itself. Its listView serves as the binding
 				// source, so the buttons can reach the page's view model instead of the row item.

@@ -1,8 +1,6 @@
-using ClubManagerPRO.Extensions.Custom.CommunityToolbar.UI.Views;
 using ClubManagerPRO.Models;
 using ClubManagerPRO.ViewModels.Pages;
 using System.Runtime.CompilerServices;
-using ClubManagerPRO.Extensions.SfListView;
 using ClubManagerPRO.Extensions;
 using Syncfusion.Maui.ListView;
 using Syncfusion.Maui.Popup;
@@ -16,20 +14,6 @@ public partial class ReservationsPage : ContentPage
 	private double sheetHeight;
 
 	private SfListView listView;
-
-	#endregion
-
-	#region Constructor
-
-	public ReservationsPage()
-	{
-		// The view model is given the page and set as binding context before the bindings in
-		// InitializeComponent are created, so every binding path such as "Title" or "Reservations"
-		// resolves against it.
-		BindingContext = new ReservationsPageViewModel(this);
-
-		InitializeComponent();
-	}
 
 	#endregion
 
@@ -71,7 +55,7 @@ public partial class ReservationsPage : ContentPage
 			ItemSpacing = new Thickness(5d),
 			VerticalOptions = LayoutOptions.FillAndExpand,
 			ScrollBarVisibility = ScrollBarVisibility.Never,
-			GroupHeaderTemplate = new DataTemplate(LoadGroupHeaderView)
+			GroupHeaderTemplate = CreateGroupHeaderTemplate()
 		};
 		listView.SetBinding(SfListView.ItemsSourceProperty, "Reservations");
 
@@ -96,7 +80,7 @@ public partial class ReservationsPage : ContentPage
 			HorizontalTextAlignment = TextAlignment.Center
 		});
 		listView.EmptyView = emptyLayout;
-		listView.ItemTemplate = new DataTemplate(LoadReservationView);
+		listView.ItemTemplate = new DataTemplate(CreateReservationCell);
 		mainLayout.Children.Add(listView);
 
 		var lessonsPopup = new SfPopup
@@ -107,8 +91,8 @@ public partial class ReservationsPage : ContentPage
 			AutoSizeMode = PopupAutoSizeMode.Height,
 			PopupStyle = new PopupStyle { PopupBackground = GetBrush("Gray100") },
 			HeaderTemplate = new DataTemplate(LoadLessonsListHeaderView),
-			ContentTemplate = new DataTemplate(LoadLessonsListContentView),
-			FooterTemplate = new DataTemplate(LoadLessonsListFooterView)
+			ContentTemplate = CreateSelectedLessonsTemplate(),
+			FooterTemplate = new DataTemplate(new eu { parentValues = new object[] { this } }.LoadDataTemplate)
 		};
 		lessonsPopup.SetBinding(SfPopup.IsOpenProperty, "IsSelectedLessonsListOpen");
 		mainLayout.Children.Add(lessonsPopup);
@@ -133,7 +117,7 @@ public partial class ReservationsPage : ContentPage
 			ShowHeader = false,
 			StaysOpen = true,
 			PopupStyle = new PopupStyle { PopupBackground = Brush.Transparent },
-			ContentTemplate = new DataTemplate(LoadBusyIndicatorView)
+			ContentTemplate = CreateLoadingTemplate()
 		};
 		busyPopup.SetBinding(SfPopup.IsOpenProperty, "IsBusy");
 		mainLayout.Children.Add(busyPopup);
@@ -154,12 +138,4 @@ public partial class ReservationsPage : ContentPage
 
 	#endregion
 
-	#region Events
-
-	/// <summary>
-	/// The toolbar button toggles multi-selection on and off.
-	/// </summary>
-	private void DeleteRes(object sender, EventArgs e) => listView.EnableSelectionMode = !listView.EnableSelectionMode;
-
-	#endregion
 }

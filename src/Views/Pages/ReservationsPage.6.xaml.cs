@@ -1,10 +1,3 @@
-using ClubManagerPRO.Services.Connection;
-using ClubManagerPRO.Services.FirebaseMessaging;
-using ClubManagerPRO.Services.Navigation;
-using ClubManagerPRO.Services.Popup;
-using ClubManagerPRO.Services.Statics;
-using ClubManagerPRO.ViewModel.Pages;
-using ClubManagerPRO.Views.Pages.Admin;
 using CommunityToolkit.Maui.Behaviors;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Layouts;

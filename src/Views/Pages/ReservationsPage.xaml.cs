@@ -16,6 +16,14 @@ public partial class ReservationsPage : ContentPage
 
         //Inizializzazione del view model e associazione alla pagina
         BindingContext = _reservationsPageViewModel = reservationsPageViewModel;
+
+        // A new list (a refresh, a cancellation) drops the list's descriptors: the grouping by
+        // status is added again.
+        listView.PropertyChanged += (s, e) =>
+        {
+            if (e.PropertyName == nameof(listView.ItemsSource) && listView.DataSource.GroupDescriptors.Count == 0)
+                listView.DataSource.GroupDescriptors.Add(new Syncfusion.Maui.DataSource.GroupDescriptor() { PropertyName = "Stato" });
+        };
     }
 
     /// <inheritdoc/>
@@ -48,5 +56,28 @@ public partial class ReservationsPage : ContentPage
     {
         // Cancelling waits for the user's confirmation.
         _reservationsPageViewModel.ShowConfimView();
+    }
+
+    private object LoadLessonsListHeaderView() => CreatePopupLabel(null, "DeleteReservations", "H3Bold");
+
+    private object LoadPopupHeaderView() => CreatePopupLabel("TitleMsg", null, "H3Bold");
+
+    private object LoadPopupContentView() => CreatePopupLabel("TextMsg", null, "H4");
+
+    private object LoadPopupFooterView()
+    {
+        var okButton = new Button { Text = "Ok", Margin = new Thickness(10, 20, 10, 0) };
+        okButton.SetBinding(Button.CommandProperty, "OkBtnCommand");
+        return okButton;
+    }
+
+    private Label CreatePopupLabel(string path, string textKey, string style)
+    {
+        var label = new Label { Style = (Style)FindResource(style), TextColor = (Color)FindResource("Gray900"), Margin = new Thickness(10) };
+        if (textKey != null)
+            label.Text = new Extensions.TranslateExtension { Text = textKey }.ProvideValue(null);
+        else
+            label.SetBinding(Label.TextProperty, path);
+        return label;
     }
 }
