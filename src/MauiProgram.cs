@@ -35,6 +35,8 @@ public static class MauiProgram
       builder.Services.AddTransient<CalendarsPageViewModel>();
       builder.Services.AddTransient<CalendarPage>();
       builder.Services.AddTransient<CalendarPageViewModel>();
+      builder.Services.AddTransient<CoursesPage>();
+      builder.Services.AddTransient<CoursesPageViewModel>();
       builder.Services.AddTransient<ReservationsPage>();
       builder.Services.AddTransient<ReservationsPageViewModel>();
       builder.Services.AddTransient<CertificatesPage>();

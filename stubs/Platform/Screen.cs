@@ -70,10 +70,10 @@ public sealed class Screen(Phone phone)
                 text.AppendLine($"{pad}[{NameOf(imageButton)}]");
                 return;
             case CheckBox check:
-                text.AppendLine($"{pad}[{(check.IsChecked ? "x" : " ")}]");
+                text.AppendLine($"{pad}{CheckText(check)}");
                 return;
             case RadioButton radio:
-                text.AppendLine($"{pad}({(radio.IsChecked ? "o" : " ")}) {radio.Content}");
+                text.AppendLine($"{pad}{RadioText(radio)}");
                 return;
             case Map map:
                 foreach (var pin in map.Pins)
@@ -134,6 +134,10 @@ public sealed class Screen(Phone phone)
     }
 
     static readonly System.Runtime.CompilerServices.ConditionalWeakTable<View, Dictionary<object, View>> Realized = new();
+
+    static string RadioText(RadioButton radio) => $"({(radio.IsChecked ? "o" : " ")}) {radio.Content}".TrimEnd();
+
+    static string CheckText(CheckBox check) => check.IsChecked ? "[x]" : "[ ]";
 
     static string TextOf(Label label) =>
         Shown(label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text);
@@ -283,8 +287,12 @@ public sealed class Screen(Phone phone)
                 case ImageButton imageButton when Matches(NameOf(imageButton), what):
                     actions.Add(() => ((IButton)imageButton).Clicked());
                     break;
-                case RadioButton radio when Matches(radio.Content?.ToString(), what):
+                case RadioButton radio when Matches(RadioText(radio), what) || Matches(radio.Content?.ToString(), what):
                     actions.Add(() => radio.IsChecked = true);
+                    break;
+                case CheckBox check when Matches(CheckText(check), what):
+                    var tap = check.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+                    actions.Add(tap != null ? () => SendTapped(tap, check) : () => check.IsChecked = !check.IsChecked);
                     break;
                 case Label label when Matches(TextOf(label), what):
                     var action = TapActionFor(label);

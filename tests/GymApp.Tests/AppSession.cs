@@ -4,6 +4,7 @@ using ClubManagerPRO;
 using ClubManagerPRO.Helpers;
 using GymApp.Platform;
 using Microsoft.AspNetCore.Builder;
+using Newtonsoft.Json.Linq;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -43,18 +44,25 @@ public sealed class AppSession : IDisposable
         return url;
     }
 
-    /// <summary>Restarts the server on fresh data (optionally with short-lived access tokens).</summary>
-    public static void ResetServer(int tokenSeconds = 900)
+    /// <summary>
+    /// Restarts the server on fresh data, changed first by changeData if given (optionally with
+    /// short-lived access tokens).
+    /// </summary>
+    public static void ResetServer(int tokenSeconds = 900, Action<JObject> changeData = null)
     {
         server?.StopAsync().GetAwaiter().GetResult();
-        server = GymBackend.Server.Create(new[] { "--urls", Url, "--token-seconds", tokenSeconds.ToString() });
+        var data = JObject.Parse(File.ReadAllText(GymBackend.Server.DataFile));
+        changeData?.Invoke(data);
+        var dataFile = Path.Combine(Path.GetTempPath(), "gymapp-test-data.json");
+        File.WriteAllText(dataFile, data.ToString());
+        server = GymBackend.Server.Create(new[] { "--urls", Url, "--token-seconds", tokenSeconds.ToString(), "--data", dataFile });
         server.StartAsync().GetAwaiter().GetResult();
     }
 
     /// <summary>A fresh server and a phone with empty storage: the app opens at the login page.</summary>
-    public static AppSession Fresh(int tokenSeconds = 900)
+    public static AppSession Fresh(int tokenSeconds = 900, Action<JObject> changeData = null)
     {
-        ResetServer(tokenSeconds);
+        ResetServer(tokenSeconds, changeData);
         return new AppSession(Path.Combine(Path.GetTempPath(), $"gymapp-test-{Guid.NewGuid():N}.json"));
     }
 
@@ -66,9 +74,9 @@ public sealed class AppSession : IDisposable
     }
 
     /// <summary>A fresh session logged in as the given member, on the dashboard.</summary>
-    public static AppSession LoggedIn(string username = "mario", string password = "secret")
+    public static AppSession LoggedIn(string username = "mario", string password = "secret", Action<JObject> changeData = null)
     {
-        var session = Fresh();
+        var session = Fresh(changeData: changeData);
         session.Do($"type Username {username}", $"type Password {password}", "tap Sign in");
         session.WaitFor("Club Demo");
         return session;

@@ -406,7 +406,7 @@ public partial class CoursesPageViewModel : BaseViewModel
                         reservationsList.Count(r => r.IdCorso == p.IdCorso && r.DataPrenotazione >= startWeek && r.DataPrenotazione <= endWeek)) > (int?)maxPrenotazioneUtenteSettimana)
                     {
                         TitleMsg = AppResources.Warning;
-                        TextMsg = AppResources.WeeklyBookingLimit;
+                        TextMsg = string.Format(AppResources.WeeklyBookingLimit, AppResources.Course);
                         IsPopupOpen = true;
                         IsBusy = false;
                         SelectedLessons.Remove(p);
@@ -433,6 +433,15 @@ public partial class CoursesPageViewModel : BaseViewModel
         IsBookEnable = SelectedLessons.Count > 0;
         IsBusy = false;
         return _p == null;
+    }
+
+    /// <summary>
+    /// The book button shows its plain text and stays disabled until a lesson is picked.
+    /// </summary>
+    public void DisableBookButton()
+    {
+        ReservationNumber = AppResources.Book;
+        IsBookEnable = false;
     }
 
     [RelayCommand]

@@ -9,13 +9,6 @@ namespace ClubManagerPRO.Views.Pages;
 
 public partial class CoursesPage : ContentPage
 {
-    public CoursesPage()
-    {
-        InitializeComponent();
-        // The page binds to the HomeViewModel instance resolved from the app's service provider.
-        this.BindingContext = App.Services.GetService<HomeViewModel>();
-	}
-
     private static View CreateLoadingView()
     {
         // Colours come from the app resources "Primary" and "Tertiary"; a missing key throws here

@@ -26,6 +26,16 @@ public partial class CoursesPage : ContentPage
     }
 
     /// <summary>
+    /// One line of the weekly timetable, such as "Lunedì 18:00 - 19:00".
+    /// </summary>
+    private object LoadHourTemplate()
+    {
+        var label = new Label { Style = (Style)FindResource("H5"), TextColor = Colors.White };
+        label.SetBinding(Label.TextProperty, new Binding("."));
+        return label;
+    }
+
+    /// <summary>
     /// Builds one course card; the header row toggles the details panel, which holds the
     /// description, timetable and availability button.
     /// </summary>

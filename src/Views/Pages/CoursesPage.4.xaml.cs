@@ -1,5 +1,4 @@
 using ClubManagerPRO.ViewModels;
-using ClubManagerPRO.ViewModels.Base;
  using Syncfusion.Maui.ListView;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
@@ -12,11 +11,6 @@ namespace ClubManagerPRO.Views.Pages;
 
 public partial class CoursesPage : ContentPage
 {
-    public CoursesPage()
-    {
-        InitializeComponent();
-    }
-
     private static DataTemplate CreateSelectedLessonsTemplate(DataTemplate lessonTemplate)
     {
         // The factory runs once per card, so every card gets its own layout, frame and container.

@@ -9,67 +9,11 @@ namespace ClubManagerPRO.Views.Pages;
 
 public partial class CoursesPage : ContentPage
 {
-	public CoursesPage(TipoVisMobile _tipovis)
-	{
-		try
-		{
-			InitializeComponent();
-			BindingContext = new CoursesPageViewModel(_tipovis);
-			// If InitializeComponent or the view model throws first, VMPath stays null and the
-			// OnAppearing message shows nothing for it.
-			VMPath = "Views.Pages.CoursesPage";
-		}
-		catch (Exception ex)
-		{
-			AppConfig.FreshToast freshToast = new AppConfig.FreshToast();
-			System.Drawing.Color azure = System.Drawing.Color.Azure;
-			System.Drawing.Color red = System.Drawing.Color.Red;
-			TimeSpan timeSpan = default(TimeSpan);
-			TimeSpan? duration = new TimeSpan?(timeSpan);
-			// Uses " --- " as a placeholder when there is no inner exception.
-			object[] array = new object[4]
-			{
-				"Errore apertura pagina Lezioni",
-				"\n\n",
-				ex.Message,
-				((ex.InnerException != null) ? ex.InnerException.Message : " --- ")
-			};
-			// The "X" format gives the 32-bit ARGB value as eight hex digits with alpha first,
-			// which is the form FromArgb parses.
-			freshToast.MyToast("❌ ", Microsoft.Maui.Graphics.Color.FromArgb(azure.ToArgb().ToString("X")), string.Concat(array), Microsoft.Maui.Graphics.Color.FromArgb(red.ToArgb().ToString("X")), null, null, duration, 0, null, null);
-		}
-	}
-
 	private List<string> methodsList = new List<string>();
 
 	private bool _isExecuting;
 
 	public string VMPath { get; }
-
-	protected override void OnAppearing()
-	{
-		try
-		{
-			base.OnAppearing();
-		}
-		catch (Exception ex)
-		{
-			AppConfig.FreshToast freshToast = new AppConfig.FreshToast();
-			System.Drawing.Color azure = System.Drawing.Color.Azure;
-			System.Drawing.Color red = System.Drawing.Color.Red;
-			TimeSpan timeSpan = default(TimeSpan);
-			TimeSpan? duration = new TimeSpan?(timeSpan);
-			object[] array = new object[5]
-			{
-				"Errore metodo OnAppearing in ",
-				VMPath,
-				"\n\n",
-				ex.Message,
-				((ex.InnerException != null) ? ex.InnerException.Message : " --- ")
-			};
-			freshToast.MyToast("❌", Microsoft.Maui.Graphics.Color.FromArgb(azure.ToArgb().ToString("X")), string.Concat(array), Microsoft.Maui.Graphics.Color.FromArgb(red.ToArgb().ToString("X")), null, null, duration, 0, null, null);
-		}
-	}
 
 	/// <summary>
 	/// Looks up a resource in the page dictionary first, then the application dictionary, and

@@ -2,15 +2,6 @@ namespace ClubManagerPRO.Views.Pages;
 
 public partial class CoursesPage : ContentPage
 {
-	public CoursesPage()
-	{
-		InitializeComponent();
-
-        Shell.SetNavBarIsVisible(this, false);
-
-        NavigatedFrom += (s, e) => ccvCoursesCarousel.ItemsSource = null;
-	}
-
     private static Label CreateAvailabilityLabel()
     {
         var label = new Label

@@ -27,7 +27,7 @@ public partial class CoursesPage : ContentPage
                 VerticalScrollBarVisibility = ScrollBarVisibility.Never,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 BackgroundColor = Colors.White,
-                ItemTemplate = CreateLessonItemTemplate()
+                ItemTemplate = CreatePlanningTemplate()
             };
             // LessonsList resolves against the binding context the popup passes down.
             lessonsListView.SetBinding(ListView.ItemsSourceProperty, "LessonsList");

@@ -8,6 +8,7 @@ public partial class DashboardPage : ContentPage
     static readonly (string Text, string Route)[] Shortcuts =
     {
         ("Calendar", "CalendarPage"),
+        ("DrawerCorsi", "CoursesPage"),
         ("DrawerPrenotazioni", "ReservationsPage"),
         ("DrawerNews", "NewsPage"),
         ("DrawerWod", "DailyWodPage"),
