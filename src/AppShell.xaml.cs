@@ -13,5 +13,6 @@ public partial class AppShell : Shell
 
       Routing.RegisterRoute(nameof(WodDetailPage), typeof(WodDetailPage));
       Routing.RegisterRoute(nameof(CalendarPage), typeof(CalendarPage));
+      Routing.RegisterRoute(nameof(PaymentModalPage), typeof(PaymentModalPage));
    }
 }

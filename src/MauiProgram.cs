@@ -39,6 +39,11 @@ public static class MauiProgram
       builder.Services.AddTransient<CoursesPageViewModel>();
       builder.Services.AddTransient<ReservationsPage>();
       builder.Services.AddTransient<ReservationsPageViewModel>();
+      builder.Services.AddTransient<SubscriptionsPage>();
+      builder.Services.AddTransient<SubscriptionsPageViewModel>();
+      builder.Services.AddTransient<PaymentModalPage>();
+      builder.Services.AddTransient<PaymentsPage>();
+      builder.Services.AddTransient<PaymentsPageViewModel>();
       builder.Services.AddTransient<CertificatesPage>();
       builder.Services.AddTransient<CertificatesPageViewModel>();
       builder.Services.AddTransient<NewsPage>();

@@ -467,7 +467,7 @@ public sealed class Club
             ["DataFine"] = today.AddDays((int?)type?["DurataGiorni"] ?? 30).ToString("yyyy-MM-dd"),
             ["NumeroLezioniResidue"] = lessons ?? -1,
             ["Importo"] = type?["Importo"] ?? bought["Importo"],
-            ["ImportoDovuto"] = bought["ImportoDovuto"],
+            ["ImportoDovuto"] = type?["Importo"] ?? bought["Importo"],
             ["Stato"] = state,
             ["FlagVisibileApp"] = true,
             ["FlagPermettiPrenotazione"] = true,

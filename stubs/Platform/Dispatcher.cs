@@ -21,7 +21,7 @@ public sealed class UiThread : SynchronizationContext, IDispatcher, IDispatcherP
     }
 
     /// <summary>The first exception that escaped queued work, if any.</summary>
-    public Exception Crash { get; private set; }
+    public Exception Crash { get; internal set; }
 
     public bool IsDispatchRequired => Thread.CurrentThread != thread;
 

@@ -15,6 +15,12 @@ public sealed class Phone
 
     bool stopped;
 
+    void OnToast(string text)
+    {
+        lock (Toasts)
+            Toasts.Add((text, DateTime.UtcNow));
+    }
+
     Phone() { }
 
     public UiThread Ui => uiThread;
@@ -46,7 +52,8 @@ public sealed class Phone
         }
         Essentials.Install(preferencesFile);
         var phone = new Phone();
-        Toast.Shown += text => { lock (phone.Toasts) phone.Toasts.Add((text, DateTime.UtcNow)); };
+        uiThread.Crash = null;
+        Toast.Shown += phone.OnToast;
         uiThread.Invoke(() => phone.Boot(createApp));
         uiThread.WaitForIdle();
         return phone;
@@ -108,6 +115,7 @@ public sealed class Phone
         if (stopped)
             return;
         stopped = true;
+        Toast.Shown -= OnToast;
         Do(() =>
         {
             ((IWindow)Window).Deactivated();

@@ -59,17 +59,21 @@ public sealed class AppSession : IDisposable
         server.StartAsync().GetAwaiter().GetResult();
     }
 
+    /// <summary>Stops the server, as when the club's server cannot be reached.</summary>
+    public static void StopServer() => server.StopAsync().GetAwaiter().GetResult();
+
     /// <summary>A fresh server and a phone with empty storage: the app opens at the login page.</summary>
     public static AppSession Fresh(int tokenSeconds = 900, Action<JObject> changeData = null)
     {
         ResetServer(tokenSeconds, changeData);
+        ClubManagerPRO.Services.DataService.EraseDB();
         return new AppSession(Path.Combine(Path.GetTempPath(), $"gymapp-test-{Guid.NewGuid():N}.json"));
     }
 
     /// <summary>The app started again on the same phone storage.</summary>
     public AppSession Restart()
     {
-        Phone.Stop();
+        Stop();
         return new AppSession(PreferencesFile);
     }
 
@@ -98,18 +102,32 @@ public sealed class AppSession : IDisposable
     /// <summary>Waits until the screen shows the text, and answers the screen.</summary>
     public string WaitFor(string text, int seconds = 15)
     {
-        var until = DateTime.UtcNow.AddSeconds(seconds);
-        string screen;
-        while (!(screen = Screen.Render()).Contains(text) && DateTime.UtcNow < until)
-            Thread.Sleep(100);
-        Assert.Null(Phone.Ui.Crash);
+        var screen = WaitUntil(s => s.Contains(text), seconds);
         Assert.Contains(text, screen);
         return screen;
     }
 
-    public void Dispose()
+    /// <summary>Waits until the screen (line ends as \n) meets the condition, and answers it.</summary>
+    public string WaitUntil(Func<string, bool> condition, int seconds = 15)
+    {
+        var until = DateTime.UtcNow.AddSeconds(seconds);
+        string screen;
+        while (!condition(screen = Screen.Render().Replace("\r", "")) && DateTime.UtcNow < until)
+            Thread.Sleep(100);
+        Assert.Null(Phone.Ui.Crash);
+        return screen;
+    }
+
+    /// <summary>Closes the app; its process ends, and with it what the app registered.</summary>
+    void Stop()
     {
         Phone.Stop();
+        CommunityToolkit.Mvvm.Messaging.WeakReferenceMessenger.Default.Reset();
+    }
+
+    public void Dispose()
+    {
+        Stop();
         File.Delete(PreferencesFile);
     }
 }

@@ -10,6 +10,7 @@ public partial class DashboardPage : ContentPage
         ("Calendar", "CalendarPage"),
         ("DrawerCorsi", "CoursesPage"),
         ("DrawerPrenotazioni", "ReservationsPage"),
+        ("DrawerAbbonamenti", "SubscriptionsPage"),
         ("DrawerNews", "NewsPage"),
         ("DrawerWod", "DailyWodPage"),
     };

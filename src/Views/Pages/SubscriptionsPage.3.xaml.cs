@@ -13,6 +13,7 @@ namespace ClubManagerPRO.Views.Pages
     {
         private sealed partial class fn
         {
+            internal Microsoft.Maui.Controls.Internals.INameScope _scope0, _scope3, _scope93, _scope104;
             /// <summary>
             /// Builds the visual tree for one subscription item by hand; every label binds to
             /// "SelectedSubscription.*" on the item's own binding context, while the payment

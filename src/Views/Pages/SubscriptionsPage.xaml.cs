@@ -13,6 +13,12 @@ public partial class SubscriptionsPage
         // here act on the same state.
         BindingContext = _subscriptionsPageViewModel = subscriptionsPageViewModel;
         sunscriptionsView.ItemsSource = _subscriptionsPageViewModel.SubscriptionList;
+        sunscriptionsView.ItemTemplate = new DataTemplate(CreateSubscriptionList);
+        showPopup.ContentTemplate = new DataTemplate(() =>
+        {
+            var scope = Microsoft.Maui.Controls.Internals.NameScope.GetNameScope(this);
+            return new fn { _scope0 = scope, _scope3 = scope, _scope93 = scope, _scope104 = scope }.LoadDataTemplate();
+        });
     }
 
     /// <summary>
