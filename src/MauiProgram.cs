@@ -46,8 +46,12 @@ public static class MauiProgram
       builder.Services.AddTransient<PaymentsPageViewModel>();
       builder.Services.AddTransient<CertificatesPage>();
       builder.Services.AddTransient<CertificatesPageViewModel>();
+      builder.Services.AddTransient<EventsPage>();
+      builder.Services.AddTransient<EventsPageViewModel>();
       builder.Services.AddTransient<NewsPage>();
       builder.Services.AddTransient<NewsPageViewModel>();
+      builder.Services.AddTransient<PromotionsPage>();
+      builder.Services.AddTransient<PromotionsPageViewModel>();
       builder.Services.AddTransient<NotificationsPage>();
       builder.Services.AddTransient<NotificationsPageViewModel>();
       builder.Services.AddTransient<StaffPage>();

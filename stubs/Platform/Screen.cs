@@ -319,7 +319,7 @@ public sealed class Screen(Phone phone)
                 phone.Ui.Invoke(action);
                 break;
             }
-            catch (InvalidOperationException) when (attempt < 30)
+            catch (InvalidOperationException) when (attempt < 100)
             {
                 Thread.Sleep(100);
             }

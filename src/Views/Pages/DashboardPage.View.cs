@@ -11,6 +11,8 @@ public partial class DashboardPage : ContentPage
         ("DrawerCorsi", "CoursesPage"),
         ("DrawerPrenotazioni", "ReservationsPage"),
         ("DrawerAbbonamenti", "SubscriptionsPage"),
+        ("DrawerEventi", "EventsPage"),
+        ("DrawerPromozioni", "PromotionsPage"),
         ("DrawerNews", "NewsPage"),
         ("DrawerWod", "DailyWodPage"),
     };

@@ -12,7 +12,6 @@ public partial class EventsPage : global::Microsoft.Maui.Controls.ContentPage
 /// Builds the page; popups bind IsOpen to view-model flags, so those flags show and hide dialogs.
 /// </summary>
 private void InitializeComponent() {
-this.@this = this;
 SetBinding(global::Microsoft.Maui.Controls.Page.TitleProperty, new global::Microsoft.Maui.Controls.Binding("Title"));
 var EventToCommandBehavior1 = new global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior();
 EventToCommandBehavior1.SetBinding(global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior.CommandProperty, new global::Microsoft.Maui.Controls.Binding("AppearingCommand"));
@@ -20,7 +19,7 @@ EventToCommandBehavior1.SetValue(global::CommunityToolkit.Maui.Behaviors.EventTo
 Behaviors.Add(EventToCommandBehavior1);
 var Grid1 = new global::Microsoft.Maui.Controls.Grid();
 Grid1.SetValue(View.VerticalOptionsProperty, LayoutOptions.FillAndExpand);
-Grid1.SetValue(Layout.PaddingProperty, new Thickness(10.0, 20.0));
+Grid1.SetValue(Grid.PaddingProperty, new Thickness(10.0, 20.0));
 var SfListView1 = new global::Syncfusion.Maui.ListView.SfListView();
 SfListView1.SetBinding(global::Syncfusion.Maui.ListView.SfListView.ItemsSourceProperty, new global::Microsoft.Maui.Controls.Binding("EventsList"));
 SfListView1.SetValue(global::Syncfusion.Maui.ListView.SfListView.AutoFitModeProperty, global::Syncfusion.Maui.ListView.AutoFitMode.DynamicHeight);
@@ -46,7 +45,7 @@ Label2.SetValue(Label.TextColorProperty, global::Microsoft.Maui.Graphics.Colors.
 Label2.SetValue(Label.HorizontalTextAlignmentProperty, global::Microsoft.Maui.TextAlignment.Center);
 StackLayout1.Children.Add(Label2);
 SfListView1.SetValue(global::Syncfusion.Maui.ListView.SfListView.EmptyViewProperty, StackLayout1);
-var DataTemplate1 = new global::Microsoft.Maui.Controls.DataTemplate(CreateEventItemView);
+var DataTemplate1 = new global::Microsoft.Maui.Controls.DataTemplate(CreateEventCell);
 SfListView1.SetValue(global::Syncfusion.Maui.ListView.SfListView.ItemTemplateProperty, DataTemplate1);
 Grid1.Children.Add(SfListView1);
 var StackLayout2 = new global::Microsoft.Maui.Controls.StackLayout();
@@ -57,14 +56,14 @@ SfPopup1.SetValue(global::Syncfusion.Maui.Popup.SfPopup.ShowHeaderProperty, (boo
 SfPopup1.SetValue(global::Syncfusion.Maui.Popup.SfPopup.StaysOpenProperty, (bool)true);
 SfPopup1.SetValue(global::Syncfusion.Maui.Popup.SfPopup.AnimationModeProperty, global::Syncfusion.Maui.Popup.PopupAnimationMode.Fade);
 SfPopup1.SetValue(global::Syncfusion.Maui.Popup.SfPopup.AutoSizeModeProperty, global::Syncfusion.Maui.Popup.PopupAutoSizeMode.Height);
-SfPopup1.SetBinding(global::Syncfusion.Maui.Popup.SfPopup.IsOpenProperty, new global::Microsoft.Maui.Controls.Binding("IsConfirmPopupOpen"));
+SfPopup1.SetBinding(global::Syncfusion.Maui.Popup.SfPopup.IsOpenProperty, new global::Microsoft.Maui.Controls.Binding("IsConfirmPopupOpen", BindingMode.TwoWay));
 var PopupStyle1 = new global::Syncfusion.Maui.Popup.PopupStyle();
 var gray100 = global::Microsoft.Maui.Controls.Application.Current.Resources["Gray100"];
 PopupStyle1.PopupBackground = gray100 as global::Microsoft.Maui.Controls.Brush ?? new global::Microsoft.Maui.Controls.SolidColorBrush((global::Microsoft.Maui.Graphics.Color)gray100);
 SfPopup1.SetValue(global::Syncfusion.Maui.Popup.SfPopup.PopupStyleProperty, PopupStyle1);
 var DataTemplate2 = new global::Microsoft.Maui.Controls.DataTemplate(CreateConfirmPopupContent);
 SfPopup1.SetValue(global::Syncfusion.Maui.Popup.SfPopup.ContentTemplateProperty, DataTemplate2);
-var DataTemplate3 = new global::Microsoft.Maui.Controls.DataTemplate(CreateConfirmPopupFooter);
+var DataTemplate3 = CreateConfirmPopupFooter();
 SfPopup1.SetValue(global::Syncfusion.Maui.Popup.SfPopup.FooterTemplateProperty, DataTemplate3);
 StackLayout2.Children.Add(SfPopup1);
 var SfPopup2 = new global::Syncfusion.Maui.Popup.SfPopup();
@@ -88,7 +87,7 @@ SfPopup3.SetBinding(global::Syncfusion.Maui.Popup.SfPopup.IsOpenProperty, new gl
 var PopupStyle2 = new global::Syncfusion.Maui.Popup.PopupStyle();
 PopupStyle2.SetValue(global::Syncfusion.Maui.Popup.PopupStyle.PopupBackgroundProperty, global::Microsoft.Maui.Controls.Brush.Transparent);
 SfPopup3.SetValue(global::Syncfusion.Maui.Popup.SfPopup.PopupStyleProperty, PopupStyle2);
-var DataTemplate4 = new global::Microsoft.Maui.Controls.DataTemplate(CreateBusyIndicator);
+var DataTemplate4 = new global::Microsoft.Maui.Controls.DataTemplate(CreateLoadingView);
 SfPopup3.SetValue(global::Syncfusion.Maui.Popup.SfPopup.ContentTemplateProperty, DataTemplate4);
 StackLayout2.Children.Add(SfPopup3);
 this.SetValue(global::Microsoft.Maui.Controls.ContentPage.ContentProperty, StackLayout2);

@@ -1,10 +1,8 @@
 using ClubManagerPRO.Models;
-using ClubManagerPRO.MyButton;
 using ClubManagerPRO.ViewModels.Pages;
 using CommunityToolkit.Maui.Views;
 using Syncfusion.Maui.Popup;
 using System.Xml.Serialization;
-using static ClubManagerPRO.Models.ListReordered;
 
 namespace ClubManagerPRO.Views.Pages;
 

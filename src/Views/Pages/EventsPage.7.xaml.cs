@@ -5,18 +5,18 @@ using CommunityToolkit.Maui.Alerts;
 using CommunityToolkit.Maui.Behaviors;
 using CommunityToolkit.Maui.Views;
 using Microsoft.Maui.Controls.Xaml;
+using Microsoft.Maui.Layouts;
 
 namespace ClubManagerPRO.Views.Pages;
 
 public partial class EventsPage : ContentPage
 {
 	#region Init Control
-	public EventsPage()
+	private DataTemplate CreateConfirmPopupFooter()
 	{
-		InitializeComponent();
 		// The template builds a new row on each use, so every instance gets its own buttons and
 		// behaviors.
-		eventDetailsBtn.DataTemplate = new DataTemplate(() =>
+		return new DataTemplate(() =>
 		{
 			FlexLayout flexLayout = new FlexLayout()
 			{

@@ -8,12 +8,6 @@ namespace ClubManagerPRO.Views.Pages;
 
 public partial class EventsPage : ContentPage
 {
-    public EventsPage()
-    {
-        InitializeComponent();
-        BindingContext = new EventsPageViewModel(DependencyService.Get<WeakReferenceMessenger>());
-    }
-
     /// <summary>
     /// Builds the centred loading card. The spinner stays 150 square on every idiom, while the card
     /// around it is 150 on phones and 300 on tablets.

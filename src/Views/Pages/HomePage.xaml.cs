@@ -1,7 +1,6 @@
 using ClubManagerPRO.Enums;
 using ClubManagerPRO.Resources;
 using ClubManagerPRO.ViewModels.Pages;
-using ClubManagerPRO.Views.Fragments;
 
 namespace ClubManagerPRO.Views.Pages;
 

@@ -9,18 +9,13 @@ namespace ClubManagerPRO.Views.Pages;
 
 public partial class PromotionsPage : ContentPage
 {
-    public PromotionsPage(PromotionsPageViewModel vm)
-    {
-        InitializeComponent();
-    }
-
     /// <summary>
     /// Bindings are name paths resolved against BindingContext; AppearingCommand runs whenever the
     /// page appears.
     /// </summary>
     private void InitializeComponent()
     {
-        SetBinding(TitleProperty, nameof(PromotionsPageViewModel.Title));
+        this.SetBinding(TitleProperty, nameof(PromotionsPageViewModel.Title));
 
         var appearingBehavior = new EventToCommandBehavior { EventName = "Appearing" };
         appearingBehavior.SetBinding(EventToCommandBehavior.CommandProperty, nameof(PromotionsPageViewModel.AppearingCommand));
@@ -67,10 +62,10 @@ public partial class PromotionsPage : ContentPage
             ShowFooter = true,
             AutoSizeMode = PopupAutoSizeMode.Width,
             AnimationMode = PopupAnimationMode.Fade,
-            PopupStyle = new PopupStyle { PopupBackground = (Brush)Application.Current.Resources["Gray100"] },
-            HeaderTemplate = new DataTemplate(CreatePromotionPopupHeader),
+            PopupStyle = new PopupStyle { PopupBackground = new SolidColorBrush((Color)Application.Current.Resources["Gray100"]) },
+            HeaderTemplate = CreateTitleMsgTemplate(),
             ContentTemplate = new DataTemplate(CreatePromotionPopupContent),
-            FooterTemplate = new DataTemplate(CreatePromotionPopupFooter),
+            FooterTemplate = CreateOkButtonTemplate(),
         };
         promotionPopup.SetBinding(SfPopup.IsOpenProperty, nameof(PromotionsPageViewModel.IsPopupOpen));
 
@@ -80,10 +75,10 @@ public partial class PromotionsPage : ContentPage
             StaysOpen = true,
             AnimationMode = PopupAnimationMode.Fade,
             AutoSizeMode = PopupAutoSizeMode.Width,
-            PopupStyle = new PopupStyle { PopupBackground = (Brush)Application.Current.Resources["Gray100"] },
-            HeaderTemplate = new DataTemplate(CreatePaymentsPopupHeader),
-            ContentTemplate = new DataTemplate(CreatePaymentsPopupContent),
-            FooterTemplate = new DataTemplate(CreatePaymentsPopupFooter),
+            PopupStyle = new PopupStyle { PopupBackground = new SolidColorBrush((Color)Application.Current.Resources["Gray100"]) },
+            HeaderTemplate = new DataTemplate(new ek { parentValues = new object[] { this } }.LoadDataTemplate),
+            ContentTemplate = CreatePaymentSummaryTemplate(),
+            FooterTemplate = CreateDeclineButtonTemplate(),
         };
         paymentsPopup.SetBinding(SfPopup.IsOpenProperty, nameof(PromotionsPageViewModel.IsPaymentsOpen));
 

@@ -1,11 +1,7 @@
 using ClubManagerPRO.Helpers;
 using ClubManagerPRO.Models;
-using ClubManagerPRO.Models.DataSource;
 using ClubManagerPRO.Services;
-using ClubManagerPRO.Theme;
-using ClubManagerPRO.ViewModels.Controls;
 using ClubManagerPRO.ViewModels.Pages;
-using ClubManagerPRO.ViewModels.Popups;
 using CommunityToolkit.Maui.Behaviors;
 using CommunityToolkit.Maui.Views;
 using Syncfusion.Maui.Popup;
@@ -19,23 +15,6 @@ namespace ClubManagerPRO.Views.Pages;
 //+---------------------------------------- -----------------------------
 public partial class PromotionsPage : ContentPage
 {
-    PromotionsPageViewModel viewModel;
-
-    //+-----------------------------------------------------------------
-    //| Nombre: PromotionsPage (Constructor)
-    //| Tipo: Constructor de objeto de tipo "PromotionsPage"
-    //| Descripcion: Constructor de la pagina
-    //+-----------------------------------------------------------------
-    public PromotionsPage()
-    {
-        InitializeComponent();
-
-        //Inicia el ViewModel de la pagina.
-        viewModel = new PromotionsPageViewModel(Navigation);
-        // Bindings in the XAML resolve against this view model once it is set.
-        BindingContext = viewModel;
-    }
-
     //+-----------------------------------------------------------------
     //| Nombre: CreateOkButtonTemplate
     //| Tipo: Metodo privado

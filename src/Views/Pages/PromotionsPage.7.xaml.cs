@@ -58,7 +58,7 @@ public partial class PromotionsPage : global::Microsoft.Maui.Controls.ContentPag
             throw new global::System.Collections.Generic.KeyNotFoundException($"StaticResource not found for key {key}");
         }
     }
-    private sealed partial class el {
+    private sealed partial class ek {
 
         /// <summary>
         /// These are the enclosing objects searched by FindResource, in the same nearest-first
@@ -128,6 +128,6 @@ public partial class PromotionsPage : global::Microsoft.Maui.Controls.ContentPag
         internal global::Microsoft.Maui.Controls.Internals.NameScope _scope59;
         internal global::Microsoft.Maui.Controls.Internals.NameScope _scope60;
         internal global::Microsoft.Maui.Controls.Internals.NameScope _scope61;
-        public el() {}
+        public ek() {}
     }
 }

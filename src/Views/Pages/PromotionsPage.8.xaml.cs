@@ -9,19 +9,6 @@ public partial class PromotionsPage : ContentPage
 {
 	public int TopSafeArea { get; set; }
 
-	public PromotionsPage(PromotionsPageViewModel promotionsPageViewModel)
-	{
-		// The safe top inset is doubled before adding the header height; with an inset of 24 and a
-		// header of 60 the result is 108.
-		var safeTopPadding = AppHelper.SafeTopPadding * 2;
-		// Assigned to the view model before InitializeComponent so that XAML bindings already see
-		// the final value.
-		TopSafeArea = promotionsPageViewModel.TopSafeArea = PageFormHelper.HeaderHeight + safeTopPadding;
-		InitializeComponent();
-
-		BindingContext = promotionsPageViewModel;
-	}
-
 	private DataTemplate CreatePaymentSummaryTemplate()
 	{
 		return new DataTemplate(() =>

@@ -16,6 +16,7 @@ public partial class PromotionsPage : ContentPage
 {
         private sealed partial class eg
         {
+                internal Microsoft.Maui.Controls.Internals.INameScope _scope0;
                 /// <summary>
                 /// Builds one list cell per offer; every binding without a source resolves against
                 /// that offer item, while command and busy bindings go through the page so they

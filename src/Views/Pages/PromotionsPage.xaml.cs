@@ -1,4 +1,3 @@
-using ClubManagerPRO.Toolkit;
 using ClubManagerPRO.ViewModels.Pages;
 using ClubManagerPRO.Views.Popups;
 
@@ -27,5 +26,17 @@ namespace ClubManagerPRO.Views.Pages
         {
             _promotionsPageViewModel.IsPaymentsOpen = false;
         }
+
+        /// <summary>
+        /// The promotion card finds the page under the name "this", as the page's XAML named it.
+        /// </summary>
+        private object CreatePromotionItem()
+        {
+            var scope = new Microsoft.Maui.Controls.Internals.NameScope();
+            ((Microsoft.Maui.Controls.Internals.INameScope)scope).RegisterName("this", this);
+            return new eg { _scope0 = scope }.LoadDataTemplate();
+        }
+
+        private object CreatePromotionPopupContent() => new PromotionMessageView();
     }
 }
