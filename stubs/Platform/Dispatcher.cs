@@ -3,6 +3,7 @@
 // phone. An exception thrown by queued work would crash the app on a phone: it is kept in Crash and
 // printed, never swallowed.
 using System.Collections.Concurrent;
+using System.Diagnostics;
 using Microsoft.Maui.Dispatching;
 
 namespace GymApp.Platform;
@@ -13,11 +14,34 @@ public sealed class UiThread : SynchronizationContext, IDispatcher, IDispatcherP
     readonly Thread thread;
     long lastActivity = Environment.TickCount64;
     int running;
+    int requests;
 
     public UiThread()
     {
         thread = new Thread(Loop) { IsBackground = true, Name = "UI" };
         thread.Start();
+        // The app is not idle while one of its HTTP requests is on the way.
+        DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
+        {
+            if (listener.Name == "HttpHandlerDiagnosticListener")
+                listener.Subscribe(new Observer<KeyValuePair<string, object>>(e =>
+                {
+                    if (e.Key == "System.Net.Http.HttpRequestOut.Start")
+                        Interlocked.Increment(ref requests);
+                    else if (e.Key == "System.Net.Http.HttpRequestOut.Stop")
+                    {
+                        Interlocked.Decrement(ref requests);
+                        Interlocked.Exchange(ref lastActivity, Environment.TickCount64);
+                    }
+                }));
+        }));
+    }
+
+    sealed class Observer<T>(Action<T> next) : IObserver<T>
+    {
+        public void OnNext(T value) => next(value);
+        public void OnError(Exception error) { }
+        public void OnCompleted() { }
     }
 
     /// <summary>The first exception that escaped queued work, if any.</summary>
@@ -62,15 +86,15 @@ public sealed class UiThread : SynchronizationContext, IDispatcher, IDispatcherP
     public void Invoke(Action action) => Invoke(() => { action(); return true; });
 
     /// <summary>
-    /// Waits until no work has run on the UI thread for the quiet period (timer ticks aside), or
-    /// until the limit passes.
+    /// Waits until no work has run on the UI thread and no request has been on the way for the
+    /// quiet period (timer ticks aside), or until the limit passes.
     /// </summary>
     public void WaitForIdle(int quietMilliseconds = 800, int limitMilliseconds = 20000)
     {
         var limit = Environment.TickCount64 + limitMilliseconds;
         while (Environment.TickCount64 < limit)
         {
-            if (queue.Count == 0 && Volatile.Read(ref running) == 0 &&
+            if (queue.Count == 0 && Volatile.Read(ref running) == 0 && Volatile.Read(ref requests) == 0 &&
                 Environment.TickCount64 - Interlocked.Read(ref lastActivity) >= quietMilliseconds)
                 return;
             Thread.Sleep(20);
