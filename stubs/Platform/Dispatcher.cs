@@ -20,6 +20,9 @@ public sealed class UiThread : SynchronizationContext, IDispatcher, IDispatcherP
     {
         thread = new Thread(Loop) { IsBackground = true, Name = "UI" };
         thread.Start();
+        // The UI thread waits on requests, as the app does: enough pool threads keep them moving.
+        ThreadPool.GetMinThreads(out var workers, out var io);
+        ThreadPool.SetMinThreads(Math.Max(workers, 16), Math.Max(io, 16));
         // The app is not idle while one of its HTTP requests is on the way.
         DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
         {
@@ -86,15 +89,16 @@ public sealed class UiThread : SynchronizationContext, IDispatcher, IDispatcherP
     public void Invoke(Action action) => Invoke(() => { action(); return true; });
 
     /// <summary>
-    /// Waits until no work has run on the UI thread and no request has been on the way for the
-    /// quiet period (timer ticks aside), or until the limit passes.
+    /// Waits until no work has run on the UI thread, no request has been on the way and no work
+    /// has waited for a pool thread for the quiet period (timer ticks aside), or until the limit
+    /// passes.
     /// </summary>
     public void WaitForIdle(int quietMilliseconds = 800, int limitMilliseconds = 20000)
     {
         var limit = Environment.TickCount64 + limitMilliseconds;
         while (Environment.TickCount64 < limit)
         {
-            if (queue.Count == 0 && Volatile.Read(ref running) == 0 && Volatile.Read(ref requests) == 0 &&
+            if (queue.Count == 0 && Volatile.Read(ref running) == 0 && Volatile.Read(ref requests) == 0 && ThreadPool.PendingWorkItemCount == 0 &&
                 Environment.TickCount64 - Interlocked.Read(ref lastActivity) >= quietMilliseconds)
                 return;
             Thread.Sleep(20);
