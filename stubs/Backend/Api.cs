@@ -1,3 +1,4 @@
+// Part of the club server's replacement: the endpoints the app calls.
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -1,3 +1,4 @@
+// Part of the club server's replacement: its data and rules.
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;

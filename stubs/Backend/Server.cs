@@ -1,3 +1,4 @@
+// Part of the club server's replacement: builds the web server.
 namespace GymBackend;
 
 public static class Server

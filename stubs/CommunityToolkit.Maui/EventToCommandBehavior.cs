@@ -1,3 +1,4 @@
+// Stand-in for the .NET MAUI Community Toolkit: its event-to-command behaviour.
 using System.Reflection;
 using System.Windows.Input;
 
