@@ -33,6 +33,18 @@ public class CalendarTests
     }
 
     [Fact]
+    public void WithOneCalendarTheShortcutAndTheMenuOpenItDirectly()
+    {
+        using var app = AppSession.LoggedIn(changeData: data => data["Calendari"].Last().Remove());
+        Assert.Contains("menu: Dashboard | Timetable |", app.Screen.Render());
+
+        var screen = app.Do("tap Calendar");
+
+        Assert.Contains("== SALA CORSI (//CalendarPage) ==", screen);
+        Assert.DoesNotContain("[Calendars]", screen);
+    }
+
+    [Fact]
     public void BookALessonAfterTheCountdownConfirmation()
     {
         using var app = OpenYogaCalendar();
