@@ -78,6 +78,9 @@ public sealed class Phone
         // a request moves it to the item at once.
         App.DescendantAdded += (s, e) =>
         {
+            // Pages are shown by the platform, so their alerts go to the screen.
+            if (e.Element is Page page)
+                page.IsPlatformEnabled = true;
             if (e.Element is CarouselView carousel && carousel.Handler == null)
             {
                 carousel.Handler = new StubHandler(context, carousel);
