@@ -237,8 +237,7 @@ public sealed class Club
         return result;
     }
 
-    static DateTime Start(JObject occurrence) =>
-        DateTime.Parse($"{occurrence["DataLezione"]}T{occurrence["OraInizio"]}", CultureInfo.InvariantCulture);
+    static DateTime Start(JToken day, JToken time) => DateTime.Parse($"{day}T{time}", CultureInfo.InvariantCulture);
 
     /// <summary>Seed reservations name a course, a start time and a day; they are tied to that occurrence.</summary>
     void SeedReservations()
@@ -299,7 +298,7 @@ public sealed class Club
             var occurrence = occurrences.FirstOrDefault(o => (int)o["Id"] == (int)lesson["id"]);
             string reason = null;
             int state = 0;
-            if (occurrence == null || !(bool)occurrence["FlagPrenotabileApp"] || Start(occurrence) <= DateTime.Now)
+            if (occurrence == null || !(bool)occurrence["FlagPrenotabileApp"] || Start(occurrence["DataLezione"], occurrence["OraInizio"]) <= DateTime.Now)
                 reason = "NotBookable";
             else if (ActiveBlocks(user).Count > 0)
                 reason = "Blocked";
@@ -365,7 +364,7 @@ public sealed class Club
                 (int)r["IdDatiRegistrazione"] == UserId(user) && (string)r["IdPrenotazione"] == (string)lesson["id_prenotazione"]);
             if (reservation == null || (int)reservation["StatoPrenotazione"] is not (1 or 2) || noCancelWindow)
                 continue;
-            var start = DateTime.Parse($"{reservation["DataPrenotazione"]}T{reservation["OraInizio"]}", CultureInfo.InvariantCulture);
+            var start = Start(reservation["DataPrenotazione"], reservation["OraInizio"]);
             var course = Course((int)reservation["IdCorso"]);
             if (start < now.AddMinutes((int?)course?["TmpPrenotazioneMaxCancellazione"] ?? 0))
                 continue;

@@ -14,7 +14,7 @@ public class CalendarTests
     // Lessons are booked two days ahead, so the tests do not depend on the time of day.
     static string InTwoDays => DateTime.Today.AddDays(2).ToString("dd/MM");
 
-    static string Tomorrow => DateTime.Today.AddDays(1).ToString("dddd") is var day ? char.ToUpper(day[0]) + day[1..] : null;
+    static string Tomorrow => ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel.FirstCharToUpper(DateTime.Today.AddDays(1).ToString("dddd"));
 
     [Fact]
     public void BrowseTheLessonsOfADayGroupedByPartOfTheDay()
