@@ -719,7 +719,7 @@ namespace ClubManagerPRO.Helpers
 						else
 						{
 							// Covers the no-lessons last candidate, which fails without children.
-							if (stipulationResult.TypeCheck == Constants.TypeCheckFunction.LatesWeekTypeSubscription)
+							if (!stipulationResult.IsSuccess && stipulationResult.TypeCheck == Constants.TypeCheckFunction.LatesWeekTypeSubscription)
 								msgResult += $"• {AppResources.ExceedBookingWeekly} ({AppResources.Subscription})\n";
 						}
 					}

@@ -1,3 +1,5 @@
+using ClubManagerPRO.Helpers;
+
 namespace GymApp.Tests;
 
 public class CalendarTests
@@ -19,10 +21,12 @@ public class CalendarTests
     [Fact]
     public void BrowseTheLessonsOfADayGroupedByPartOfTheDay()
     {
-        using var app = OpenYogaCalendar();
+        using var app = AppSession.LoggedIn();
+        app.Do("tap Calendar", "tap Sala Corsi", "tap Calendars");
 
-        var screen = app.Screen.Render();
+        var screen = app.Do("tap Sala Yoga");
         Assert.Contains("SALA YOGA", screen);
+        Assert.DoesNotContain("--- popup ---", screen);
         Assert.Contains("Morning\nLesson bookable at the club only\nPilates\n10:00 - 11:00", screen.Replace("\r", ""));
         Assert.Contains("Evening", screen);
         Assert.Contains("2 Free", screen);
@@ -64,7 +68,7 @@ public class CalendarTests
     }
 
     [Fact]
-    public void BookingAFullLessonPutsTheMemberOnTheWaitingList()
+    public void BookingAFullLessonPutsTheMemberOnTheWaitingListUntilCancelled()
     {
         using var app = OpenYogaCalendar();
         app.Do($"tap {Tomorrow}", "tap <f234>");
@@ -73,6 +77,9 @@ public class CalendarTests
 
         Assert.Contains("(Waiting list)", screen);
         Assert.Contains("1 Waiting list", app.Do("tap Ok"));
+        screen = app.Do("tap <f503>", "tap Cancel booking", "tap Ok");
+        Assert.Contains("2 Booked", screen);
+        Assert.Contains("0 Waiting list", screen);
     }
 
     [Fact]
@@ -91,6 +98,7 @@ public class CalendarTests
         screen = app.Do("tap Ok");
         Assert.Contains("Can be booked\nFunctional Training", screen);
         Assert.Contains("0 Booked", screen);
+        Assert.Contains("Functional Training", app.Do("tap Options", "tap Lezioni Prenotabili"));
     }
 
     [Fact]
@@ -127,6 +135,19 @@ public class CalendarTests
 
         Assert.Contains("No subscription valid for bookings", screen);
         Assert.DoesNotContain("Confirm booking YOGA", screen);
+    }
+
+    [Fact]
+    public void ARefusalListsOnlyTheChecksThatFailed()
+    {
+        var message = BookingFunctions.CreateMessageOnBlock(new ResultGlobalCheckFunction
+        {
+            ResultStipulationFunctions = new() { new() { IsSuccess = true, TypeCheck = Constants.TypeCheckFunction.LatesWeekTypeSubscription } },
+            ResultBookedFunctions = new() { new() { IsSuccess = false, TypeCheck = Constants.TypeCheckFunction.MaxPlatesDayActivity } }
+        });
+
+        Assert.Contains("Daily booking limit reached (Activity)", message);
+        Assert.DoesNotContain("Weekly", message);
     }
 
     [Fact]

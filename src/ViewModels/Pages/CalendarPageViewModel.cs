@@ -249,6 +249,7 @@ public partial class CalendarPageViewModel : BaseViewModel
             lessonList.ForEach(l =>
             {
                 l.IconaStato = "\uF234";
+                l.IdPrenotazione = null;
                 // A lesson can be booked only inside its booking window (no more than
                 // NGiorniPrenotazione days ahead and at least TmpPrenotazioneMinimoLezione minutes
                 // before start), and when it is full only while the waiting list has room.
@@ -577,8 +578,11 @@ public partial class CalendarPageViewModel : BaseViewModel
             {
                 await Task.Run(() =>
                 {
-                    // The local seat count is decremented before the day reloads.
-                    p.PostiPrenotati -= 1;
+                    // The local count of the place's kind is decremented before the day reloads.
+                    if (p.Stato == AppResources.ReservationReserve)
+                        p.UtentiRiserva -= 1;
+                    else
+                        p.PostiPrenotati -= 1;
 
                     Application.Current?.Dispatcher.Dispatch(() =>
                     {

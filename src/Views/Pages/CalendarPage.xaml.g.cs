@@ -241,7 +241,7 @@ namespace ClubManagerPRO.Views.Pages {
             __BindingExtension_2.TypedBinding = new global::Microsoft.Maui.Controls.Internals.TypedBinding<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, int>(
                   static source_ => new(source_.ColumWidth, true),
                   static (source_, value_) => source_.ColumWidth = value_,
-                  new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>[] { new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>(source_ => source_.ColumWidth, "ColumWidth") });
+                  new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>[] { new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>(source_ => source_, "ColumWidth") });
             global::Microsoft.Maui.Controls.BindingBase __BindingBase_2 = ((global::Microsoft.Maui.Controls.Xaml.IMarkupExtension<global::Microsoft.Maui.Controls.BindingBase>)__BindingExtension_2).ProvideValue(null);
             var_ColorBorder_1.SetBinding(global::Microsoft.Maui.Controls.VisualElement.WidthRequestProperty, __BindingBase_2);
             __OnIdiomExtension_7.Phone = "46";
@@ -282,7 +282,7 @@ namespace ClubManagerPRO.Views.Pages {
             __BindingExtension_3.TypedBinding = new global::Microsoft.Maui.Controls.Internals.TypedBinding<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, global::Microsoft.Maui.Graphics.Rect>(
                   static source_ => new(source_.DayPinPosition, true),
                   static (source_, value_) => source_.DayPinPosition = value_,
-                  new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>[] { new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>(source_ => source_.DayPinPosition, "DayPinPosition") });
+                  new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>[] { new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>(source_ => source_, "DayPinPosition") });
             global::Microsoft.Maui.Controls.BindingBase __BindingBase_3 = ((global::Microsoft.Maui.Controls.Xaml.IMarkupExtension<global::Microsoft.Maui.Controls.BindingBase>)__BindingExtension_3).ProvideValue(null);
             var_ColorBorder_1.SetBinding(global::Microsoft.Maui.Controls.AbsoluteLayout.LayoutBoundsProperty, __BindingBase_3);
             __OnIdiomExtension_8.Phone = "23";
@@ -325,7 +325,7 @@ namespace ClubManagerPRO.Views.Pages {
             __BindingExtension_4.TypedBinding = new global::Microsoft.Maui.Controls.Internals.TypedBinding<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, global::Microsoft.Maui.Thickness>(
                   static source_ => new(source_.ColumMargin, true),
                   static (source_, value_) => source_.ColumMargin = value_,
-                  new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>[] { new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>(source_ => source_.ColumMargin, "ColumMargin") });
+                  new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>[] { new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>(source_ => source_, "ColumMargin") });
             global::Microsoft.Maui.Controls.BindingBase __BindingBase_4 = ((global::Microsoft.Maui.Controls.Xaml.IMarkupExtension<global::Microsoft.Maui.Controls.BindingBase>)__BindingExtension_4).ProvideValue(null);
             var_DayGrid.SetBinding(global::Microsoft.Maui.Controls.View.MarginProperty, __BindingBase_4);
             var_DayGrid.SetValue(global::Microsoft.Maui.Controls.AbsoluteLayout.LayoutBoundsProperty, new global::Microsoft.Maui.Graphics.Rect(0, 0, 1, 1));
@@ -1440,7 +1440,7 @@ namespace ClubManagerPRO.Views.Pages {
             __BindingExtension_9.TypedBinding = new global::Microsoft.Maui.Controls.Internals.TypedBinding<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, int>(
                   static source_ => new(source_.PopupWidth, true),
                   static (source_, value_) => source_.PopupWidth = value_,
-                  new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>[] { new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>(source_ => source_.PopupWidth, "PopupWidth") });
+                  new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>[] { new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>(source_ => source_, "PopupWidth") });
             global::Microsoft.Maui.Controls.BindingBase __BindingBase_9 = ((global::Microsoft.Maui.Controls.Xaml.IMarkupExtension<global::Microsoft.Maui.Controls.BindingBase>)__BindingExtension_9).ProvideValue(null);
             calendarsPopup.SetBinding(global::Microsoft.Maui.Controls.VisualElement.WidthRequestProperty, __BindingBase_9);
             calendarsPopup.SetValue(global::Syncfusion.Maui.Popup.SfPopup.ShowHeaderProperty, false);
@@ -1448,7 +1448,7 @@ namespace ClubManagerPRO.Views.Pages {
             __BindingExtension_10.TypedBinding = new global::Microsoft.Maui.Controls.Internals.TypedBinding<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, bool>(
                   static source_ => new(source_.IsCalendarsPopupOpen, true),
                   static (source_, value_) => source_.IsCalendarsPopupOpen = value_,
-                  new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>[] { new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>(source_ => source_.IsCalendarsPopupOpen, "IsCalendarsPopupOpen") });
+                  new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>[] { new global::System.Tuple<global::System.Func<global::ClubManagerPRO.ViewModels.Pages.CalendarPageViewModel, object>, string>(source_ => source_, "IsCalendarsPopupOpen") });
             global::Microsoft.Maui.Controls.BindingBase __BindingBase_10 = ((global::Microsoft.Maui.Controls.Xaml.IMarkupExtension<global::Microsoft.Maui.Controls.BindingBase>)__BindingExtension_10).ProvideValue(null);
             calendarsPopup.SetBinding(global::Syncfusion.Maui.Popup.SfPopup.IsOpenProperty, __BindingBase_10);
             var_popupStyle_5.SetValue(global::Syncfusion.Maui.Popup.PopupStyle.CornerRadiusProperty, new global::Microsoft.Maui.CornerRadius(5));
