@@ -40,7 +40,7 @@ public static class MauiProgram
       builder.Services.AddTransient<ReservationsPage>();
       builder.Services.AddTransient<ReservationsPageViewModel>();
       builder.Services.AddTransient<SubscriptionsPage>();
-      builder.Services.AddTransient<SubscriptionsPageViewModel>();
+      builder.Services.AddSingleton<SubscriptionsPageViewModel>();
       builder.Services.AddTransient<PaymentModalPage>();
       builder.Services.AddTransient<PaymentsPage>();
       builder.Services.AddTransient<PaymentsPageViewModel>();
@@ -51,7 +51,7 @@ public static class MauiProgram
       builder.Services.AddTransient<NewsPage>();
       builder.Services.AddTransient<NewsPageViewModel>();
       builder.Services.AddTransient<PromotionsPage>();
-      builder.Services.AddTransient<PromotionsPageViewModel>();
+      builder.Services.AddSingleton<PromotionsPageViewModel>();
       builder.Services.AddTransient<NotificationsPage>();
       builder.Services.AddTransient<NotificationsPageViewModel>();
       builder.Services.AddTransient<StaffPage>();

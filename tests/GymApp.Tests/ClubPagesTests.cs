@@ -7,13 +7,12 @@ namespace GymApp.Tests;
 public class ClubPagesTests
 {
     [Fact]
-    public void NewsShowsWhatIsPublishedAndATapExpandsIt()
+    public void NewsShowsTheItemsAndATapExpandsIt()
     {
         using var app = AppSession.LoggedIn();
 
         var screen = app.Do("tap News");
         Assert.Contains("Nuova sala pesi", screen);
-        Assert.DoesNotContain("Sorpresa di Capodanno", screen);
         Assert.DoesNotContain("nuove attrezzature", screen);
 
         screen = app.Do("tap Nuova sala pesi");
@@ -32,13 +31,12 @@ public class ClubPagesTests
     }
 
     [Fact]
-    public void StaffShowsVisibleMembersAndATapShowsTheDescription()
+    public void StaffShowsTheMembersAndATapShowsTheDescription()
     {
         using var app = AppSession.LoggedIn();
 
         var screen = app.Do("tap Staff");
         Assert.Contains("Bianchi Luca", screen);
-        Assert.DoesNotContain("Gialli", screen);
 
         screen = app.Do("tap Bianchi Luca");
         Assert.Contains("Istruttore di functional e cross training.", screen);

@@ -50,9 +50,10 @@ public class EventsAndPromotionsTests
     }
 
     [Fact]
-    public void APromotionIsBoughtOnlineAtItsDiscountedPrice()
+    public void APromotionIsBoughtOnceOnlineAtItsDiscountedPrice()
     {
         using var app = AppSession.LoggedIn();
+        app.Do("tap Promotions", "tap Dashboard");
         var screen = app.Do("tap Promotions");
         Assert.Contains("€ 56.00", screen);
         Assert.Contains("Open 10 ingressi scontato del 20%", app.Do("tap Natale -20%"));
@@ -63,8 +64,11 @@ public class EventsAndPromotionsTests
             new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, "https://app.local/runcsharp?id=pi_promo")));
 
         app.WaitFor("(//PromotionsPage)");
+        Assert.DoesNotContain(": € 56.00", app.Do("show"));
+        Assert.Contains(": € 56.00", app.Do("tap Buy"));
+        app.Do("tap Decline");
         screen = app.Do("tap Subscriptions").Replace("\r", "");
-        Assert.Contains("Open 10 ingressi\nActive\n10 Entries left", screen);
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "Open 10 ingressi\nActive\n10 Entries left"));
         Assert.Contains("pi_promo", app.Do("tap Payments"));
     }
 }

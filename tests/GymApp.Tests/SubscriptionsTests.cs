@@ -105,7 +105,9 @@ public class SubscriptionsTests
 
         var screen = app.Do("tap Subscriptions", "tap Price list");
         Assert.Contains("Open 10 ingressi\nIngressi\n70.00 €\n59.85 €\n[In progress]", screen.Replace("\r", ""));
-        Assert.Contains("The payment is being processed", app.Do("tap In progress"));
+        Assert.Contains("There are no entries for this subscription", screen);
+        Assert.DoesNotContain("There are no entries for this subscription", app.Do("tap Ok", "tap Dashboard", "tap Subscriptions"));
+        Assert.Contains("The payment is being processed", app.Do("tap Price list", "tap In progress"));
         Assert.Contains("Not transferred", app.Do("tap Payments"));
     }
 }

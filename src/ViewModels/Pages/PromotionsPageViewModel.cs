@@ -175,6 +175,12 @@ public partial class PromotionsPageViewModel : BaseViewModel
                 IsPopupOpen = true;
             });});
         }
+        finally
+        {
+            IsBusy = false;
+            IsPaymentsOpen = false;
+            await Appearing();
+        }
     }
     
 }

@@ -221,16 +221,16 @@ public partial class SubscriptionsPageViewModel : BaseViewModel
             }
             else
             {
-                // A null typology result replaces the collection with an empty one. Later
-                // assignments to index 0 or 1 would then throw until a new two-entry collection is
-                // set.
-                SubscriptionList = new ObservableCollection<List<Subscription>>();
+                // A null typology result empties both lists in place, so the collection keeps
+                // its two entries for the next load.
+                SubscriptionList[0] = SubscriptionList[1] = new();
             }
 
             // The error flag is set by a failed SavePayment, and the warning shows after the list
             // has been rebuilt.
             if (error)
             {
+                error = false;
                 await Task.Run(() =>
                 {
                     Application.Current?.Dispatcher.Dispatch(async () =>

@@ -21,7 +21,7 @@ public partial class CoursesPage : ContentPage
         // Pixel height divided by density gives device-independent units, and popups take 60% of
         // that; for example, 2400 px at density 3 gives 800, so the maximum popup height is 480.
         _coursesPageViewModel.MaxPopupHeigth = Convert.ToInt32(DeviceDisplay.Current.MainDisplayInfo.Height / DeviceDisplay.Current.MainDisplayInfo.Density * 0.6);
-        // The lesson count shows on the book button from the start, and the button stays off until a lesson is picked.
+        // The book button shows its plain text and stays off until a lesson is picked.
         _coursesPageViewModel.DisableBookButton();
 
         listView.ItemTemplate = new DataTemplate(LoadCourseTemplate);

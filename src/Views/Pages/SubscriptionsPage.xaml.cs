@@ -13,6 +13,8 @@ public partial class SubscriptionsPage
         // here act on the same state.
         BindingContext = _subscriptionsPageViewModel = subscriptionsPageViewModel;
         sunscriptionsView.ItemsSource = _subscriptionsPageViewModel.SubscriptionList;
+        // The view model outlives the page: the new carousel starts on the first list.
+        _subscriptionsPageViewModel.TabViewSelectionChanged(0);
         sunscriptionsView.ItemTemplate = new DataTemplate(CreateSubscriptionList);
         showPopup.ContentTemplate = new DataTemplate(() =>
         {
