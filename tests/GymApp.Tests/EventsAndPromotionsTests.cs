@@ -1,5 +1,3 @@
-using Microsoft.Maui.Controls;
-
 namespace GymApp.Tests;
 
 public class EventsAndPromotionsTests
@@ -60,8 +58,7 @@ public class EventsAndPromotionsTests
         Assert.Contains(": € 56.00", app.Do("tap Buy"));
 
         app.Do("tap Credit card");
-        app.Phone.Do(() => ((IWebViewController)app.Phone.CurrentPage.FindByName<WebView>("stripeForm")).SendNavigating(
-            new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, "https://app.local/runcsharp?id=pi_promo")));
+        SubscriptionsTests.CompletePayment(app, "stripeForm", "pi_promo");
 
         app.WaitFor("(//PromotionsPage)");
         Assert.DoesNotContain(": € 56.00", app.Do("show"));

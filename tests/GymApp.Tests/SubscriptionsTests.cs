@@ -6,7 +6,7 @@ namespace GymApp.Tests;
 public class SubscriptionsTests
 {
     /// <summary>The payment page's web view reports the provider's completed payment.</summary>
-    static void CompletePayment(AppSession app, string webView, string transaction) =>
+    internal static void CompletePayment(AppSession app, string webView, string transaction) =>
         app.Phone.Do(() => ((IWebViewController)app.Phone.CurrentPage.FindByName<WebView>(webView)).SendNavigating(
             new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, $"https://app.local/runcsharp?id={transaction}")));
 
