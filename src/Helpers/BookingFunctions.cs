@@ -92,7 +92,7 @@ namespace ClubManagerPRO.Helpers
 				DateOnly endWeek = serverDateTime.LastDayOfWeek();
 
 				//Default
-				var subscriptionCalendarForHourly = subscriptions?.Last();
+				var subscriptionCalendarForHourly = subscriptions?.LastOrDefault();
 
 				int lessonAdd = 1;
 				if (selectedReservations != null)
@@ -280,8 +280,9 @@ namespace ClubManagerPRO.Helpers
 
 		/// <summary>
 		/// Counts this subscription's bookings in the Monday-to-end week, both bounds included,
-		/// plus the pending selection, and requires at least one free slot below the cap. With a
-		/// cap of 3, 2 booked and 1 selected, 3 minus 3 is 0, which returns false.
+		/// plus the pending selection, which may fill the cap: with a cap of 3, 2 booked and 1
+		/// selected, 3 minus 3 is 0, which returns true. Without a selection the lesson being booked
+		/// is not counted yet, so at least one free slot below the cap is required.
 		/// </summary>
 		private static bool HaveAvailableBookForMaxPlatesWeekTypeSubscription(Subscription subscription, List<Reservation> reservations, DateOnly startWeek, DateOnly endWeek, List<PlanningView> selectedReservations = null)
 		{
@@ -301,7 +302,7 @@ namespace ClubManagerPRO.Helpers
 				// The cap is nullable, so a null cap gives a null difference and the comparison is
 				// false; callers only call this when the cap is set.
 				var num = subscription.MassimoPrenotazioniSettimanali - countReservations;
-				if (num > 0)
+				if (selectedReservations != null ? num >= 0 : num > 0)
 					return true;
 			}
 			catch (Exception ex)
@@ -333,10 +334,10 @@ namespace ClubManagerPRO.Helpers
 
 			if (checkReceipts)
 			{
-				// This child has no check type set, so the block message, which matches on check
-				// type, does not show it under a receipt heading.
+				// The receipt check type lets the block message report the missing payment.
 				var result = new ResultFunctionBase
 				{
+					TypeCheck = Constants.TypeCheckFunction.ReceiptStipulation,
 					IsSuccess = !subscription.FlagMoroso
 				};
 				resultStipulation.ChildResult.Add(result);
@@ -421,6 +422,7 @@ namespace ClubManagerPRO.Helpers
 						{
 							new ResultFunctionBase
 							{
+								TypeCheck = Constants.TypeCheckFunction.ReceiptStipulation,
 								IsSuccess = !result.FlagMoroso
 							}
 						};
@@ -727,9 +729,7 @@ namespace ClubManagerPRO.Helpers
 
 				if (resultGlobal.ResultInsurranceFunction != null && !resultGlobal.ResultInsurranceFunction.IsSuccess)
 				{
-					// This line has no trailing newline, so the next bullet starts on the same
-					// line.
-					msgResult += $"• {AppResources.NoInsurance}";
+					msgResult += $"• {AppResources.NoInsurance}\n";
 				}
 
 				if (resultGlobal.ResultBookedFunctions != null && resultGlobal.ResultBookedFunctions.Count > 0)

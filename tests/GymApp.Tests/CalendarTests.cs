@@ -1,4 +1,6 @@
 using ClubManagerPRO.Helpers;
+using ClubManagerPRO.Models;
+using Newtonsoft.Json.Linq;
 
 namespace GymApp.Tests;
 
@@ -148,6 +150,39 @@ public class CalendarTests
 
         Assert.Contains("Daily booking limit reached (Activity)", message);
         Assert.DoesNotContain("Weekly", message);
+    }
+
+    [Fact]
+    public async Task TheSubscriptionCheckKeepsItsDefaultsWithoutSubscriptionsAndLetsASelectionFillTheWeek()
+    {
+        var today = DateOnly.FromDateTime(DateTime.Today);
+        var none = await BookingFunctions.HaveAvailableBookPlaceForSubscriptionAndMaxTypeWeek(today, new(), new(), false);
+        Assert.False(none.HasError);
+
+        var weekly = new Subscription { IdAbbonamento = 1, MassimoPrenotazioniSettimanali = 3 };
+        var booked = new List<Reservation> { new() { IdAbbonamento = 1, DataPrenotazione = today }, new() { IdAbbonamento = 1, DataPrenotazione = today } };
+        var result = await BookingFunctions.HaveAvailableBookPlaceForSubscriptionAndMaxTypeWeek(today, new() { weekly }, booked, false, selectedReservations: new() { new() { DataLezione = today } });
+
+        Assert.True(result.IsSuccess);
+        Assert.Null(result.ChildResult);
+    }
+
+    [Fact]
+    public void ArrearsOnTheSubscriptionAndTheMembershipAreBothReported()
+    {
+        using var app = AppSession.LoggedIn(changeData: data =>
+        {
+            foreach (var subscription in data["Users"][0]["Abbonamenti"])
+                subscription["FlagMoroso"] = true;
+            var settings = (JArray)data["GymInfo"]["Impostazioni"];
+            settings.Add(new JObject { ["Impostazione"] = "Controlla_Incasso_Prenotazioni", ["Valore"] = "1" });
+            settings.Add(new JObject { ["Impostazione"] = "Controlla_Iscrizione_Prenotazioni", ["Valore"] = "1" });
+        });
+        app.Do("tap Calendar", "tap Sala Yoga", $"tap {InTwoDays}");
+
+        var screen = app.Do("tap <f234>");
+
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(screen, "• Unpaid \\(Subscription\\)").Count);
     }
 
     [Fact]

@@ -109,6 +109,34 @@ public class CoursesTests
     }
 
     [Fact]
+    public void TheChosenLessonIsNotBookedWithoutAValidSubscription()
+    {
+        using var app = AppSession.LoggedIn("giulia", "bianchi", data =>
+            data["GymInfo"]["Impostazioni"].First(s => (string)s["Impostazione"] == "Controlla_TipoMultiPrenotazione")["Valore"] = "1");
+        app.Do("tap Courses", "tap Yoga", "tap Check availability", "tap ( ) #1", "tap Book");
+        app.WaitFor("Confirm booking (5");
+
+        var screen = app.Do("tap Confirm booking");
+
+        Assert.Contains("No subscription valid for bookings", screen);
+        Assert.DoesNotContain("Yoga", app.Do("tap Ok", "tap Bookings"));
+    }
+
+    [Fact]
+    public void WithTheServerDownCheckingAvailabilityAndListingCalendarsFailQuietly()
+    {
+        using var app = AppSession.LoggedIn();
+        app.Do("tap Courses", "tap Yoga");
+        AppSession.StopServer();
+
+        app.Do("tap Check availability");
+        var screen = app.Do("go //CalendarsPage");
+
+        Assert.Contains("(//CalendarsPage)", screen);
+        Assert.DoesNotContain("Sala Yoga", screen);
+    }
+
+    [Fact]
     public void OneBookingAtATimeReplacesTheChoice()
     {
         using var app = Availability("Cross Training", data =>

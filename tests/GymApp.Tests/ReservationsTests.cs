@@ -27,6 +27,8 @@ public class ReservationsTests
         var screen = app.Do("tap Functional Training");
         Assert.Contains("✓", screen);
         Assert.DoesNotContain("✓", app.Do("tap Functional Training"));
+        app.Do("tap Functional Training", "tap Profile");
+        Assert.DoesNotContain("✓", app.Do("tap Decline"));
         app.Do("tap Functional Training");
         screen = app.Do("tap Profile");
         Assert.Contains("Cancel bookings", screen);

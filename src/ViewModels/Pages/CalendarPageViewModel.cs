@@ -85,8 +85,8 @@ public partial class CalendarPageViewModel : BaseViewModel
         PopupWidth = ColumWidth * 3;
 
         // This blocks the constructor until the calendars are loaded, so Calendars is filled
-        // before Init reads Calendars[0].
-        Calendars = new ObservableCollection<Calendar>(DataService.GetCalendarsAsync().Result);
+        // before Init reads Calendars[0]; the load runs off the UI thread, which it cannot wait for.
+        Calendars = new ObservableCollection<Calendar>(Task.Run(DataService.GetCalendarsAsync).Result);
         _index = 0;
         // The pin sits in the middle of the second column, at 1.5 column widths.
         DayPinPosition = new Rect(ColumWidth * 1.5, DeviceInfo.Current.Idiom == DeviceIdiom.Tablet ? 33 : 23, 0, 0);
@@ -127,8 +127,8 @@ public partial class CalendarPageViewModel : BaseViewModel
             await Task.Delay(500);
             await Task.Run(async () =>
             {
-                // A CalendarId from navigation wins; otherwise the first calendar is used, so an
-                // empty calendar list throws here and Init exits silently through the catch.
+                // A CalendarId from navigation or the chooser wins; otherwise the first calendar is
+                // used, so an empty calendar list throws here and Init exits silently through the catch.
                 IdCalendar = CalendarId != null ? Convert.ToInt32(CalendarId) : Calendars[0].IdCalendario;
                 Title = CalendarId != null ? Calendars.First(c => c.IdCalendario.ToString() == CalendarId).Nome.ToUpper() : Calendars[0].Nome.ToUpper();
                 ColumMargin = new Thickness(0);
@@ -142,6 +142,9 @@ public partial class CalendarPageViewModel : BaseViewModel
 
                 Application.Current?.Dispatcher.Dispatch(() =>
                 {
+                    // The header is built afresh, so a second Init does not add its days again.
+                    orariView.Clear();
+                    orariView.ColumnDefinitions.Clear();
                     orariView.AddColumnDefinition(new ColumnDefinition { Width = new GridLength(ColumWidth) });
                     var dayStack = new VerticalStackLayout();
                     orariView.Add(dayStack, 0, 0);
@@ -315,6 +318,7 @@ public partial class CalendarPageViewModel : BaseViewModel
     private void Tap(Calendar c)
     {
         IdCalendar = c.IdCalendario;
+        CalendarId = c.IdCalendario.ToString();
         Title = c.Nome.ToUpper() ?? "";
         IsCalendarsPopupOpen = false;
         InitDay(_index);
@@ -361,7 +365,8 @@ public partial class CalendarPageViewModel : BaseViewModel
                 {
                     blocksMsg += $"• {item.MotivoBlocco}\n";
                     blocksMsg += item.DataInizioBlocco != null ? $"({AppResources.StartBlock}: {item.DataInizioBlocco}" : string.Empty;
-                    blocksMsg += item.DurataBlocco != null ? $" {AppResources.Duration} {item.DurataBlocco}{AppResources.Days})\n" : ")\n";
+                    blocksMsg += item.DurataBlocco != null ? $" {AppResources.Duration} {item.DurataBlocco}{AppResources.Days}" : string.Empty;
+                    blocksMsg += item.DataInizioBlocco != null ? ")\n" : item.DurataBlocco != null ? "\n" : string.Empty;
                 }
 
                 TitleMsg = AppResources.Warning;

@@ -29,10 +29,14 @@ namespace ClubManagerPRO.ViewModels.Pages
                     // to the view and must be replaced on the main thread.
                     Application.Current?.Dispatcher.Dispatch(async () =>
                     {
-                        var subjects = await DataService.GetCalendarsAsync();
-                        // The whole collection is replaced rather than filled, so each appearance
-                        // shows a fresh list without duplicates.
-                        CalendarsList = [.. subjects];
+                        try
+                        {
+                            var subjects = await DataService.GetCalendarsAsync();
+                            // The whole collection is replaced rather than filled, so each appearance
+                            // shows a fresh list without duplicates.
+                            CalendarsList = [.. subjects];
+                        }
+                        catch (Exception) { }
                     });
                 });
             }

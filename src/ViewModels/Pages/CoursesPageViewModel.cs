@@ -170,6 +170,8 @@ public partial class CoursesPageViewModel : BaseViewModel
     [RelayCommand]
     private async Task CheckAvailability(CoursesListViewModel c)
     {
+        try
+        {
         IsBusy = true;
         await Task.Delay(500);
         serverDateTime = DataService.GetServerDateTime();
@@ -205,7 +207,8 @@ public partial class CoursesPageViewModel : BaseViewModel
             {
                 motivazioniBlocchi += "• " + b.MotivoBlocco + "\n";
                 motivazioniBlocchi += b.DataInizioBlocco.HasValue ? $"({AppResources.StartBlock}: {b.DataInizioBlocco}" : string.Empty;
-                motivazioniBlocchi += b.DurataBlocco.HasValue ? $" {AppResources.Duration} {b.DurataBlocco}{AppResources.Days})\n" : ")\n";
+                motivazioniBlocchi += b.DurataBlocco.HasValue ? $" {AppResources.Duration} {b.DurataBlocco}{AppResources.Days}" : string.Empty;
+                motivazioniBlocchi += b.DataInizioBlocco.HasValue ? ")\n" : b.DurataBlocco.HasValue ? "\n" : string.Empty;
             }
                 
             TitleMsg = AppResources.Warning;
@@ -332,8 +335,14 @@ public partial class CoursesPageViewModel : BaseViewModel
                 }
             }
         }
-
-        IsBusy = false;
+        }
+        catch (Exception)
+        {
+        }
+        finally
+        {
+            IsBusy = false;
+        }
     }
 
     [RelayCommand]
@@ -477,10 +486,17 @@ public partial class CoursesPageViewModel : BaseViewModel
 
             foreach (PlanningView p in SelectedLessons)
             {
-                // The subscription check is repeated per lesson just before posting, and the
-                // subscription id is taken from the first stipulation result. That result is the
-                // only one added by HaveValidSubscription.
+                // The subscription check is repeated per lesson just before posting, and a failed
+                // check stops the booking with its message. Otherwise the subscription id is taken
+                // from the first stipulation result, the only one added by HaveValidSubscription.
                 await HaveValidSubscription(p, SelectedLessons.ToList());
+                if (!p.FlagPrenotazioneLibera && resultCheckList.ResultStipulationFunctions.Exists(x => !x.IsSuccess || (x.ChildResult != null && x.ChildResult.Exists(a => !a.IsSuccess))))
+                {
+                    TitleMsg = AppResources.Warning;
+                    TextMsg = BookingFunctions.CreateMessageOnBlock(resultCheckList);
+                    IsPopupOpen = true;
+                    return;
+                }
 
                 p.IdAbbonamento = resultCheckList.ResultStipulationFunctions.First().IdSubscription;
             }

@@ -99,12 +99,13 @@ public partial class ReservationsPageViewModel : BaseViewModel
                 IsPopupOpen = true;
             }
 
-            // Reached even when the server returns no reservations, so the refresh indicator
-            // always stops unless an exception is thrown first.
+            // Reached even when the server returns no reservations; a failed load stops the
+            // refresh indicator in the catch.
             IsRefreshing = false;
         }
         catch (Exception)
         {
+            IsRefreshing = false;
         }
     }
 
@@ -249,6 +250,8 @@ public partial class ReservationsPageViewModel : BaseViewModel
     [RelayCommand]
     private void Decline() 
     {
+        foreach (var r in SelectedLessons)
+            r.IsSelected = false;
         SelectedLessons = new ObservableCollection<Reservation>();
         IsSelectedLessonsListOpen = false;
     }

@@ -42,6 +42,7 @@ public partial class CoursesPage : ContentPage
         // Each time the page appears, the list is shown unsorted and ungrouped.
         listView.DataSource.SortDescriptors.Clear();
         listView.DataSource.GroupDescriptors.Clear();
+        sorted = grouped = false;
     }
 
     protected override void OnDisappearing()
