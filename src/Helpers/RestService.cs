@@ -39,7 +39,7 @@ namespace ClubManagerPRO.Helpers
                 );
                 var content = new StringContent(body.ToString(Formatting.None), Encoding.UTF8, "application/json");
                 HttpResponseMessage response = null;
-                response = client.PostAsync("token", content).Result;
+                response = await client.PostAsync("token", content);
                 if (response.IsSuccessStatusCode)
                 {
                     var jsonResultToken = await response.Content.ReadAsStringAsync();
@@ -60,7 +60,7 @@ namespace ClubManagerPRO.Helpers
             {
                 var content = new StringContent("{granttype:'refresh_token', refreshtoken:'" + App.UserDetails.RefreshToken + "'}", Encoding.UTF8, "application/json");
                 HttpResponseMessage response = null;
-                response = client.PostAsync("token", content).Result;
+                response = await client.PostAsync("token", content);
                 if (response.IsSuccessStatusCode)
                 {
                     var jsonResultToken = await response.Content.ReadAsStringAsync();
@@ -283,7 +283,7 @@ namespace ClubManagerPRO.Helpers
                 SetHeaderAuth(App.UserDetails.AccessToken);
                 var json = JsonConvert.SerializeObject(delParams);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
-                response = client.PutAsync(uri, content).Result;
+                response = await client.PutAsync(uri, content);
                 if (response.IsSuccessStatusCode)
                 {
                     var data = await response.Content.ReadAsStringAsync();
@@ -295,7 +295,7 @@ namespace ClubManagerPRO.Helpers
                     if (resultRefreshToken)
                     {
                         SetHeaderAuth(App.UserDetails.AccessToken);
-                        response = client.PutAsync(uri, content).Result;
+                        response = await client.PutAsync(uri, content);
                         if (response.IsSuccessStatusCode)
                         {
                             var data = await response.Content.ReadAsStringAsync();
@@ -335,7 +335,7 @@ namespace ClubManagerPRO.Helpers
             {
                 HttpResponseMessage response = null;
                 SetHeaderAuth(App.UserDetails.AccessToken);
-                response = client.GetAsync(uri).Result;
+                response = await client.GetAsync(uri);
                 if (response.IsSuccessStatusCode)
                 {
                     var data = response.Content is null ? null : await response.Content.ReadAsStringAsync();
@@ -347,7 +347,7 @@ namespace ClubManagerPRO.Helpers
                     if(resultRefreshToken)
                     {
                         SetHeaderAuth(App.UserDetails.AccessToken);
-                        response = client.GetAsync(uri).Result;
+                        response = await client.GetAsync(uri);
                         if (response.IsSuccessStatusCode)
                         {
                             var data = await response.Content.ReadAsStringAsync();
@@ -373,7 +373,7 @@ namespace ClubManagerPRO.Helpers
                 SetHeaderAuth(App.UserDetails.AccessToken);
                 var json = JsonConvert.SerializeObject(body);
                 var content = new StringContent(json, Encoding.UTF8, "application/json");
-                response = client.PostAsync(uri, content).Result;
+                response = await client.PostAsync(uri, content);
                 if (response.IsSuccessStatusCode)
                 {
                     var data = await response.Content.ReadAsStringAsync();
@@ -385,7 +385,7 @@ namespace ClubManagerPRO.Helpers
                     if (resultRefreshToken)
                     {
                         SetHeaderAuth(App.UserDetails.AccessToken);
-                        response = client.PostAsync(uri, content).Result;
+                        response = await client.PostAsync(uri, content);
                         if (response.IsSuccessStatusCode)
                         {
                             var data = await response.Content.ReadAsStringAsync();

@@ -38,17 +38,16 @@ public class User
     {
         get
         {
-            // A Base64 error caught here falls through to the logo, though decoding inside the
-            // lambda runs later, outside this try.
+            // The Base64 text is decoded here, so an error falls through to the logo.
             try
             {
                 if (ThumbnailFoto is not null)
                 {
-                    // The stream factory runs at each load, decoding the Base64 text afresh every
-                    // time.
+                    // The stream factory runs at each load, giving a fresh stream over the bytes.
+                    var bytes = Convert.FromBase64String(ThumbnailFoto);
                     return ImageSource.FromStream(() =>
                     {
-                        return new MemoryStream(Convert.FromBase64String(ThumbnailFoto));
+                        return new MemoryStream(bytes);
                     });
                 }
             }

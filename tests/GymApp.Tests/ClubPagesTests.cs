@@ -81,6 +81,7 @@ public class ClubPagesTests
         Assert.Contains("//WodHistoryPage/WodDetailPage", screen);
         Assert.Contains("20 minuti AMRAP", screen);
         Assert.Contains(DateTime.Today.AddDays(-1).ToString("d"), screen);
+        Assert.Contains("Nessun contenuto disponibile", app.Do("back", "go WodDetailPage?WodDate=yesterday"));
     }
 
     [Fact]

@@ -13,6 +13,10 @@ public class StartAndLoginTests
         var screen = app.WaitFor("Rossi Mario");
         Assert.Contains("Club Demo", screen);
         Assert.Contains("menu: Dashboard", screen);
+        // A request hands back to its caller while the answer is on the way.
+        var call = ClubManagerPRO.Helpers.RestService.GetUserAsync();
+        Assert.False(call.IsCompleted);
+        Assert.Contains("Rossi", call.Result);
     }
 
     [Fact]

@@ -34,10 +34,17 @@ namespace ClubManagerPRO.ViewModels.Details
                 {
                     Application.Current?.Dispatcher.Dispatch(async () =>
                     {
-                        Wod? wod = await DataService.GetWodAsync(WodDate != null ? DateOnly.Parse(WodDate) : DateOnly.FromDateTime(DateTime.Now));
-                        WodDetails = wod;
+                        try
+                        {
+                            Wod? wod = await DataService.GetWodAsync(WodDate != null ? DateOnly.Parse(WodDate) : DateOnly.FromDateTime(DateTime.Now));
+                            WodDetails = wod;
 
-                        if (WodDetails == null)
+                            if (WodDetails == null)
+                            {
+                                NoContent = true;
+                            }
+                        }
+                        catch (Exception)
                         {
                             NoContent = true;
                         }

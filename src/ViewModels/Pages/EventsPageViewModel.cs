@@ -120,6 +120,8 @@ namespace ClubManagerPRO.ViewModels.Pages
             IsConfirmPopupOpen = false;
             IsBusy = true;
 
+            try
+            {
             await Task.Run(async () =>
             {
                 // The call relies on eventSelected set by Confirm; a failed request leaves the
@@ -135,10 +137,16 @@ namespace ClubManagerPRO.ViewModels.Pages
                     });
                 }
             });
-
-            // IsBusy is only cleared after the call returns; an exception there would leave it
-            // set.
-            IsBusy = false;
+            }
+            catch (Exception)
+            {
+                IsPopupOpen = true;
+            }
+            finally
+            {
+                // IsBusy is cleared after the call returns or fails.
+                IsBusy = false;
+            }
         }
     }
 }

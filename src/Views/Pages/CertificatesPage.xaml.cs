@@ -10,12 +10,12 @@ public partial class CertificatesPage : ContentPage
     {
         InitializeComponent();
         BindingContext = _certificatesPageViewModel = certificatesPageViewModel;
+        _certificatesPageViewModel.CertificatesList.CollectionChanged += ListView_BindingContextChanged;
     }
 
     /// <summary>
-    /// Runs only when the list's binding context changes, so the empty-state swap reflects the
-    /// count at that moment; later additions or removals to CertificatesList do not re-toggle
-    /// visibility.
+    /// Runs when the list's binding context changes and when CertificatesList fills, since the
+    /// certificates arrive after the page is built; the empty-state swap reflects the count then.
     /// </summary>
     private void ListView_BindingContextChanged(object sender, EventArgs e)
     {

@@ -133,7 +133,8 @@ public partial class EventsPage : ContentPage
             Margin = new Thickness(15),
             Padding = new Thickness(5, 1),
             HeightRequest = Idiom(20d, 24d),
-            HorizontalOptions = LayoutOptions.End,
+            // Top-left, so a booked event's badge at the top-right stays in view.
+            HorizontalOptions = LayoutOptions.Start,
             VerticalOptions = LayoutOptions.Start,
             StrokeShape = new RoundRectangle { CornerRadius = new CornerRadius(Idiom(10d, 12d)) }
         };

@@ -11,7 +11,7 @@ namespace ClubManagerPRO.Views.Pages;
 public partial class EventsPage : ContentPage
     {
     // Item layout for one CommunicationViewModel event card.
-    private static DataTemplate CreateEventItemTemplate()
+    private DataTemplate CreateEventItemTemplate()
     {
         // The factory runs once per realized card, and virtualization can reuse a card for another
         // event, so the controls must take every value from bindings and keep no state of their
@@ -20,8 +20,9 @@ public partial class EventsPage : ContentPage
         {
             var card = new Frame();
             var cardTap = new TapGestureRecognizer();
-            // "." passes the whole bound event as the parameter, so one shared handler knows which
-            // card was tapped.
+            // "." passes the whole bound event as the parameter, so the page's one shared command
+            // knows which card was tapped.
+            cardTap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.TapCommand", source: this));
             cardTap.SetBinding(TapGestureRecognizer.CommandParameterProperty, ".");
             card.GestureRecognizers.Add(cardTap);
 
@@ -83,14 +84,16 @@ public partial class EventsPage : ContentPage
             placeLayout.Children.Add(place);
             content.Children.Add(placeLayout);
 
-            var cancelButton = new Button();
+            var cancelButton = new Button { Text = Translate("CancelReservation") };
             cancelButton.SetBinding(VisualElement.IsVisibleProperty, nameof(CommunicationViewModel.IsBooked));
-            // The cancel and book buttons get the event as their parameter but no command here.
+            // The cancel and book buttons send the event to the page's ConfirmCommand.
+            cancelButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.ConfirmCommand", source: this));
             cancelButton.SetBinding(Button.CommandParameterProperty, ".");
             content.Children.Add(cancelButton);
 
-            var bookButton = new Button();
+            var bookButton = new Button { Text = Translate("Book") };
             bookButton.SetBinding(VisualElement.IsVisibleProperty, nameof(CommunicationViewModel.IsNotBooked));
+            bookButton.SetBinding(Button.CommandProperty, new Binding("BindingContext.ConfirmCommand", source: this));
             bookButton.SetBinding(Button.CommandParameterProperty, ".");
             content.Children.Add(bookButton);
 

@@ -7,10 +7,12 @@ public partial class NotificationsPage : ContentPage
 	{
 		InitializeComponent();
 		BindingContext = _notificationsPageViewModel = notificationsPageViewModel;
+		_notificationsPageViewModel.PropertyChanged += ListView_BindingContextChanged;
 	}
 	/// <summary>
-	/// Runs when the list's BindingContext changes, such as the page setting it in the constructor;
-	/// the count is read only then, so later additions or removals don't toggle visibility.
+	/// Runs when the list's BindingContext changes, such as the page setting it in the constructor,
+	/// and when the view model's properties change, since the notifications arrive after the page is
+	/// built; the count is read then.
 	/// </summary>
 	private void ListView_BindingContextChanged(object sender, EventArgs e)
 	{
