@@ -48,6 +48,18 @@ public class EventsAndPromotionsTests
     }
 
     [Fact]
+    public void PromotionsAndSubscriptionsOpenWithoutTheClubInfoOrThePromotionsTypology()
+    {
+        using var app = AppSession.LoggedIn(changeData: data => data["Promozioni"][0]["IdTipoAbbonamento"] = 99);
+        ClubManagerPRO.App.GymInfo = null;
+
+        var screen = app.Do("tap Promotions");
+        Assert.Contains("Natale -20%", screen);
+        Assert.DoesNotContain("€", screen);
+        Assert.Contains("(//SubscriptionsPage)", app.Do("tap Subscriptions"));
+    }
+
+    [Fact]
     public void APromotionIsBoughtOnceOnlineAtItsDiscountedPrice()
     {
         using var app = AppSession.LoggedIn();

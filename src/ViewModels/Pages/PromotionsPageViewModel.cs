@@ -42,8 +42,8 @@ public partial class PromotionsPageViewModel : BaseViewModel
         // Payments are offered only when the gym has them enabled, is not in demo mode and has at
         // least one provider key. The per-provider flags below are set regardless of this.
         hasPayments = App.GymInfo != null && App.GymInfo.FlagPagamenti && !App.GymInfo.IsDemoMode && (!string.IsNullOrEmpty(App.GymInfo.PayPalClientId) || !string.IsNullOrEmpty(App.GymInfo.StripePublishableKey));
-        HasPayPal = !string.IsNullOrEmpty(App.GymInfo.PayPalClientId);
-        HasCreditCard = !string.IsNullOrEmpty(App.GymInfo.StripePublishableKey);
+        HasPayPal = !string.IsNullOrEmpty(App.GymInfo?.PayPalClientId);
+        HasCreditCard = !string.IsNullOrEmpty(App.GymInfo?.StripePublishableKey);
         // Every PaymentInfo sent through the default messenger is routed to SavePayment while this
         // view model is registered.
         WeakReferenceMessenger.Default.Register<PaymentInfo>(this, SavePayment);
@@ -72,8 +72,8 @@ public partial class PromotionsPageViewModel : BaseViewModel
                         // Sconto is a percentage off the typology's Importo: an Importo of 50 with
                         // Sconto 20 gives 50 - 50 * 20 / 100 = 40. The computed price is written
                         // back onto the Promotion, so Buy and SavePayment read the discounted
-                        // value.
-                        communication.Prezzo = subscriptionTypology.Importo - (subscriptionTypology.Importo * (decimal)communication.Sconto / discountIndex);
+                        // value; a typology missing from the list leaves no price.
+                        communication.Prezzo = subscriptionTypology?.Importo - (subscriptionTypology?.Importo * (decimal)communication.Sconto / discountIndex);
                     }
                     PromotionsList.Add(new CommunicationViewModel
                     {
@@ -172,6 +172,8 @@ public partial class PromotionsPageViewModel : BaseViewModel
             await Task.Run(() => { Application.Current?.Dispatcher.Dispatch(async () =>
             {
                 await Task.Delay(500);
+                TitleMsg = AppResources.Warning;
+                TextMsg = AppResources.PayErrorMsg2;
                 IsPopupOpen = true;
             });});
         }

@@ -59,8 +59,8 @@ public partial class SubscriptionsPageViewModel : BaseViewModel
         // Payments are enabled only if the gym allows them, is not in demo mode, and has at least
         // one of a PayPal client id or a card publishable key.
         hasPayments = App.GymInfo != null && App.GymInfo.FlagPagamenti && !App.GymInfo.IsDemoMode && (!string.IsNullOrEmpty(App.GymInfo.PayPalClientId) || !string.IsNullOrEmpty(App.GymInfo.StripePublishableKey));
-        HasPayPal = !string.IsNullOrEmpty(App.GymInfo.PayPalClientId);
-        HasCreditCard = !string.IsNullOrEmpty(App.GymInfo.StripePublishableKey);
+        HasPayPal = !string.IsNullOrEmpty(App.GymInfo?.PayPalClientId);
+        HasCreditCard = !string.IsNullOrEmpty(App.GymInfo?.StripePublishableKey);
         // Width of one tab column in device-independent units: the screen width divided by
         // density, less 20, halved. For example 1080 px at density 3 gives (360 - 20) / 2 = 170.
         ColumWidth = Convert.ToInt32((DeviceDisplay.Current.MainDisplayInfo.Width / DeviceDisplay.Current.MainDisplayInfo.Density - 20) / 2);
@@ -260,12 +260,14 @@ public partial class SubscriptionsPageViewModel : BaseViewModel
         IsPaymentsOpen = true;
         ConfirmPayment = AppResources.Renew + " " + AppResources.Subscription;
         // Paying an instalment changes the selected item in place: the amount due becomes the
-        // instalment's gross amount and its due date is appended to the name. These changes last
-        // until Init rebuilds the list.
+        // instalment's gross amount and its due date is appended to the name, once. These changes
+        // last until Init rebuilds the list.
         if (s.Rata != null)
         {
             s.ImportoDovuto = s.Rata.ImportoLordo;
-            s.Nome = $"{s.Nome} - {AppResources.Installment} {s.Rata.DataPrevisionePagamento:d}";
+            var installment = $" - {AppResources.Installment} {s.Rata.DataPrevisionePagamento:d}";
+            if (!s.Nome.EndsWith(installment))
+                s.Nome += installment;
         }
         SelectedSubscription = s;
     }
