@@ -139,7 +139,7 @@ namespace ClubManagerPRO.Helpers
 									{
 										// The lesson count and the weekly cap both pass, so this
 										// subscription is chosen and the loop ends.
-										await InternalSubMethod(serverDateTime, checkReceipts, resultStipulation, subscription, Constants.TypeCheckFunction.LatesWeekTypeSubscription);
+										await MarkSubscriptionValid(serverDateTime, checkReceipts, resultStipulation, subscription, Constants.TypeCheckFunction.LatesWeekTypeSubscription);
 
 										break;
 									}
@@ -185,7 +185,7 @@ namespace ClubManagerPRO.Helpers
 
 							// Reached only when the subscription has no weekly cap; the lesson
 							// count alone decides.
-							await InternalSubMethod(serverDateTime,
+							await MarkSubscriptionValid(serverDateTime,
 							checkReceipts, resultStipulation, subscription, Constants.TypeCheckFunction.PlaceForSubscription);
 							break;
 						}
@@ -229,7 +229,7 @@ namespace ClubManagerPRO.Helpers
 
 								if (validTypeSubscription)
 								{
-									await InternalSubMethod(serverDateTime,
+									await MarkSubscriptionValid(serverDateTime,
 									checkReceipts, resultStipulation, subscription, Constants.TypeCheckFunction.LatesWeekTypeSubscription);
 									break;
 								}
@@ -260,7 +260,7 @@ namespace ClubManagerPRO.Helpers
 						}
 
 						// With no weekly cap, a subscription without lessons is always accepted.
-						await InternalSubMethod(serverDateTime,
+						await MarkSubscriptionValid(serverDateTime,
 						checkReceipts, resultStipulation, subscription, Constants.TypeCheckFunction.PlaceForSubscription);
 						break;
 					}
@@ -317,7 +317,7 @@ namespace ClubManagerPRO.Helpers
 		/// Marks the result as a success for this subscription and attaches the payment and
 		/// certificate sub-checks that the subscription or caller asks for.
 		/// </summary>
-		private static async Task InternalSubMethod(DateOnly serverDateTime, bool checkReceipts, ResultStipulationFunction resultStipulation,
+		private static async Task MarkSubscriptionValid(DateOnly serverDateTime, bool checkReceipts, ResultStipulationFunction resultStipulation,
 				Subscription subscription, Constants.TypeCheckFunction typeCheckFunction)
 		{
 			resultStipulation.IsSuccess = true;
@@ -365,10 +365,10 @@ namespace ClubManagerPRO.Helpers
 			{
 				// A failed lookup reports the certificate as missing but does not set the error
 				// flag, unlike the other checks.
-				var certficates = await DataService.GetCertificatesAsync(false);
-				var result = certficates
+				var certificates = await DataService.GetCertificatesAsync(false);
+				var result = certificates
 							.Where(x =>
-								(x.IdTipoCertificato == 2 || x.IdTipoCertificato == 1) &&
+								(x.IdTipoCertificato == (int)Constants.TipoCertificati.Agonistico || x.IdTipoCertificato == (int)Constants.TipoCertificati.Medico) &&
 								x.DataInizio <= serverDateTime && x.DataFine > serverDateTime)
 							.FirstOrDefault();
 
@@ -450,8 +450,8 @@ namespace ClubManagerPRO.Helpers
 
 			try
 			{
-				var certficates = await DataService.GetCertificatesAsync(false);
-				var result = certficates.Where(x =>
+				var certificates = await DataService.GetCertificatesAsync(false);
+				var result = certificates.Where(x =>
 										   x.IdTipoCertificato == (int)Enums.TipoCertificato.Assicurativo &&
 										   x.DataInizio <= DateOnly.FromDateTime(serverDateTime) && x.DataFine > DateOnly.FromDateTime(serverDateTime))
 								   .FirstOrDefault();

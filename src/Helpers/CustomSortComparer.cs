@@ -9,11 +9,11 @@ namespace ClubManagerPRO.Helpers
             Type xType = x.GetType();
             if (xType == typeof(CoursesListViewModel))
             {
-                var t1 = (x as CoursesListViewModel).Corso;
-                var t2 = (y as CoursesListViewModel).Corso;
-                if (string.Compare(t1, t2) == -1)
+                var xCourse = (x as CoursesListViewModel).Corso;
+                var yCourse = (y as CoursesListViewModel).Corso;
+                if (string.Compare(xCourse, yCourse) == -1)
                     return -1;
-                else if (string.Compare(t1, t2) == 1)
+                else if (string.Compare(xCourse, yCourse) == 1)
                     return 1;
             }
             return 0;

@@ -70,7 +70,7 @@ public partial class CalendarPageViewModel : BaseViewModel
     string filterOption = "tutte";
 
     public readonly Microsoft.Maui.Dispatching.IDispatcherTimer timer;
-    int cd;
+    int countdown;
 
     public CarouselView carouselViews;
     public Grid orariView;
@@ -95,11 +95,11 @@ public partial class CalendarPageViewModel : BaseViewModel
         timer.Interval = TimeSpan.FromSeconds(1);
         timer.Tick += (s, e) =>
         {
-            ConfirmationBtnMsg = $"{AppResources.ConfirmationReservation} ({cd})";
-            cd--;
+            ConfirmationBtnMsg = $"{AppResources.ConfirmationReservation} ({countdown})";
+            countdown--;
             // The countdown starts at 60 in Book, so the selection is cleared on the tick after
             // the label shows 0, about 61 seconds after the timer starts.
-            if (cd == -1)
+            if (countdown == -1)
             {
                 // Clearing the selection and reloading returns the page to a fresh state; Init
                 // rebuilds the day header for the current _index instead of resetting to day one.
@@ -240,9 +240,9 @@ public partial class CalendarPageViewModel : BaseViewModel
 
         await Task.Delay(500);
         var serverDateTime = DataService.GetServerDateTime();
-        var planningViewList = await DataService.GetReservationsAsync();
+        var reservations = await DataService.GetReservationsAsync();
         // Only reservations with status 1 (accepted) or 2 (reserve list) mark lessons as booked.
-        reservationsList = planningViewList.Where(r => r.StatoPrenotazione == 1 || r.StatoPrenotazione == 2).ToList();
+        reservationsList = reservations.Where(r => r.StatoPrenotazione == (int)Enums.StatiPrenotazionePosto.Accettato || r.StatoPrenotazione == (int)Enums.StatiPrenotazionePosto.Prenotato).ToList();
         // The day is counted from server time, not device time, so the list matches the booking
         // rules checked against the server clock.
         var lessonList = planningViews.Where(l => l.IdCalendario == IdCalendar && !l.FlagAnnullata && l.DataLezione == DateOnly.FromDateTime(serverDateTime.AddDays(index))).OrderBy(l => l.OraInizio).ToList();
@@ -262,10 +262,10 @@ public partial class CalendarPageViewModel : BaseViewModel
 
             // Accepted and reserve reservations are applied in separate passes, so a lesson
             // matching both ends up showing the reserve state.
-            var reservationAcceptedPI = reservationsList.Where(r => r.DataPrenotazione == DateOnly.FromDateTime(serverDateTime.AddDays(index)) && r.StatoPrenotazione == 1).Select(r => new KeyValuePair<int, string>(r.IdLezione, r.IdPrenotazione)).ToList();
-            var reservationReservePI = reservationsList.Where(r => r.DataPrenotazione == DateOnly.FromDateTime(serverDateTime.AddDays(index)) && r.StatoPrenotazione == 2).Select(r => new KeyValuePair<int, string>(r.IdLezione, r.IdPrenotazione)).ToList();
+            var reservationsAccepted = reservationsList.Where(r => r.DataPrenotazione == DateOnly.FromDateTime(serverDateTime.AddDays(index)) && r.StatoPrenotazione == (int)Enums.StatiPrenotazionePosto.Accettato).Select(r => new KeyValuePair<int, string>(r.IdLezione, r.IdPrenotazione)).ToList();
+            var reservationsReserve = reservationsList.Where(r => r.DataPrenotazione == DateOnly.FromDateTime(serverDateTime.AddDays(index)) && r.StatoPrenotazione == (int)Enums.StatiPrenotazionePosto.Prenotato).Select(r => new KeyValuePair<int, string>(r.IdLezione, r.IdPrenotazione)).ToList();
 
-            foreach (var reservationAccepted in reservationAcceptedPI)
+            foreach (var reservationAccepted in reservationsAccepted)
             {
                 lessonList.Where(l => l.IdLezione == reservationAccepted.Key && l.DataLezione == DateOnly.FromDateTime(serverDateTime.AddDays(index))).ToList().ForEach(l =>
                 {
@@ -278,7 +278,7 @@ public partial class CalendarPageViewModel : BaseViewModel
                 });
             }
 
-            foreach (var reservationReserve in reservationReservePI)
+            foreach (var reservationReserve in reservationsReserve)
             {
                 lessonList.Where(l => l.IdLezione == reservationReserve.Key && l.DataLezione == DateOnly.FromDateTime(serverDateTime.AddDays(index))).ToList().ForEach(l =>
                 {
@@ -345,7 +345,7 @@ public partial class CalendarPageViewModel : BaseViewModel
             SelectedLessons = [];
 
             // Sets the confirmation countdown to 60 seconds for the timer.
-            cd = 60;
+            countdown = 60;
 
             var dateTime = DataService.GetServerDateTime();
             var actualTime = TimeOnly.FromDateTime(dateTime);
@@ -621,11 +621,11 @@ public partial class CalendarPageViewModel : BaseViewModel
                         {
                             // Status 1 means a place was given and any other status means the
                             // waiting list; the ids and statuses arrays are read in parallel.
-                            if ((int)statuses[i] == 1)
+                            if ((int)statuses[i] == (int)Enums.StatiPrenotazionePosto.Accettato)
                                 p.PostiPrenotati += 1;
                             else
                                 p.UtentiRiserva += 1;
-                            resSuccess += SelectedLessons.Where(s => s.Id == (int)ids[i]).Select(s => $"• {s.Corso} - {s.DataLezione} ({((int)statuses[i] == 1 ? AppResources.Accepted : AppResources.Reserve)})\n").First();
+                            resSuccess += SelectedLessons.Where(s => s.Id == (int)ids[i]).Select(s => $"• {s.Corso} - {s.DataLezione} ({((int)statuses[i] == (int)Enums.StatiPrenotazionePosto.Accettato ? AppResources.Accepted : AppResources.Reserve)})\n").First();
                         }
                         Application.Current?.Dispatcher.Dispatch(() =>
                         {

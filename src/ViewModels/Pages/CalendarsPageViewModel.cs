@@ -31,10 +31,10 @@ namespace ClubManagerPRO.ViewModels.Pages
                     {
                         try
                         {
-                            var subjects = await DataService.GetCalendarsAsync();
+                            var calendars = await DataService.GetCalendarsAsync();
                             // The whole collection is replaced rather than filled, so each appearance
                             // shows a fresh list without duplicates.
-                            CalendarsList = [.. subjects];
+                            CalendarsList = [.. calendars];
                         }
                         catch (Exception) { }
                     });

@@ -42,7 +42,7 @@ public partial class CoursesPageViewModel : BaseViewModel
     private short? maxPrenotazioneUtenteGiorno;
     private short? maxPrenotazioneUtenteSettimana;
     private short? nunMaxPrenotazioniGiorno;
-    private int cd;
+    private int countdown;
     private Dictionary<string, string> settings;
     private DateTime serverDateTime;
     private bool checkReceipts;
@@ -59,13 +59,13 @@ public partial class CoursesPageViewModel : BaseViewModel
 
         timer.Tick += (s, e) =>
         {
-            ConfirmReservationsTimer = $"{AppResources.ConfirmationReservation} ({cd})";
-            cd--;
+            ConfirmReservationsTimer = $"{AppResources.ConfirmationReservation} ({countdown})";
+            countdown--;
             
-            // The tick shows cd and then decrements it, so starting from 60 the label counts 60
+            // The tick shows countdown and then decrements it, so starting from 60 the label counts 60
             // down to 0 and the reset runs on the tick after "(0)" is shown, about 61 seconds
             // after Book.
-            if (cd == -1)
+            if (countdown == -1)
             {
                 // When the countdown expires unconfirmed, the same state as Decline is cleared and
                 // the selected-lessons panel is also closed, so no selection survives into the
@@ -178,10 +178,10 @@ public partial class CoursesPageViewModel : BaseViewModel
         TimeOnly serverTime = TimeOnly.FromDateTime(serverDateTime);
         blocksList = await DataService.GetBlocksAsync();
         planningViews = await DataService.GetPlanningViewAsync();
-        List<Reservation> reser = await DataService.GetReservationsAsync();
+        List<Reservation> reservations = await DataService.GetReservationsAsync();
         // Only reservations with status 1 or 2 count toward the duplicate and limit checks below;
         // any other status is ignored.
-        reservationsList = reser.Where(r => r.StatoPrenotazione is 1 or 2).ToList();
+        reservationsList = reservations.Where(r => r.StatoPrenotazione is (int)Enums.StatiPrenotazionePosto.Accettato or (int)Enums.StatiPrenotazionePosto.Prenotato).ToList();
         
         // The booking window is enforced only when both start and end hours are set, and it
         // compares server time, not device time.
@@ -359,11 +359,11 @@ public partial class CoursesPageViewModel : BaseViewModel
         await Task.Delay(500);
         // Tapping an already selected lesson deselects it and skips all checks. The returned value
         // is true only when the lesson ends up selected.
-        PlanningView _p = SelectedLessons.SingleOrDefault(x => x.Id == p.Id);
+        PlanningView selectedLesson = SelectedLessons.SingleOrDefault(x => x.Id == p.Id);
 
-        if (_p != null)
+        if (selectedLesson != null)
         {
-            SelectedLessons.Remove(_p);
+            SelectedLessons.Remove(selectedLesson);
         }
         else
         {
@@ -394,7 +394,7 @@ public partial class CoursesPageViewModel : BaseViewModel
                 // Counts include the new lesson. With a daily limit of 1 and an existing
                 // reservation for this course that day, 1 + 1 > 1 rejects it.
                 if (maxPrenotazioneUtenteGiorno != null && (SelectedLessons.Count(x => x.DataLezione == p.DataLezione) +
-                    reservationsList.Count(r => r.IdCorso == p.IdCorso && r.DataPrenotazione == p.DataLezione)) > (int?)maxPrenotazioneUtenteGiorno)
+                    reservationsList.Count(r => r.IdCorso == p.IdCorso && r.DataPrenotazione == p.DataLezione)) > maxPrenotazioneUtenteGiorno)
                 {
                     TitleMsg = AppResources.Warning;
                     TextMsg = string.Format(AppResources.DailyBookingLimit, AppResources.Course);
@@ -412,7 +412,7 @@ public partial class CoursesPageViewModel : BaseViewModel
                     DateOnly endWeek = p.DataLezione.LastDayOfWeek();
 
                     if ((SelectedLessons.Count(x => x.DataLezione >= startWeek && x.DataLezione <= endWeek) +
-                        reservationsList.Count(r => r.IdCorso == p.IdCorso && r.DataPrenotazione >= startWeek && r.DataPrenotazione <= endWeek)) > (int?)maxPrenotazioneUtenteSettimana)
+                        reservationsList.Count(r => r.IdCorso == p.IdCorso && r.DataPrenotazione >= startWeek && r.DataPrenotazione <= endWeek)) > maxPrenotazioneUtenteSettimana)
                     {
                         TitleMsg = AppResources.Warning;
                         TextMsg = string.Format(AppResources.WeeklyBookingLimit, AppResources.Course);
@@ -426,7 +426,7 @@ public partial class CoursesPageViewModel : BaseViewModel
                 // The activity limit counts existing reservations by activity, while the
                 // selected-lesson part counts all selections on that date.
                 if (nunMaxPrenotazioniGiorno != null && (SelectedLessons.Count(x => x.DataLezione == p.DataLezione) +
-                    reservationsList.Count(r => r.IdAttivita == p.IdAttivita && r.DataPrenotazione == p.DataLezione)) > (int?)nunMaxPrenotazioniGiorno)
+                    reservationsList.Count(r => r.IdAttivita == p.IdAttivita && r.DataPrenotazione == p.DataLezione)) > nunMaxPrenotazioniGiorno)
                 {
                     TitleMsg = AppResources.Warning;
                     TextMsg = string.Format(AppResources.DailyBookingLimit, AppResources.Activity);
@@ -441,7 +441,7 @@ public partial class CoursesPageViewModel : BaseViewModel
         ReservationNumber = AppResources.Book + " " + (SelectedLessons.Count > 0 ? $"({SelectedLessons.Count})" : string.Empty);
         IsBookEnable = SelectedLessons.Count > 0;
         IsBusy = false;
-        return _p == null;
+        return selectedLesson == null;
     }
 
     /// <summary>
@@ -471,7 +471,7 @@ public partial class CoursesPageViewModel : BaseViewModel
         IsSelectedLessonsListOpen = true;
         // Sixty seconds is allowed to confirm; the tick handler resets everything when the count
         // passes zero.
-        cd = 60;
+        countdown = 60;
         timer.Start();
     }
 
@@ -514,7 +514,7 @@ public partial class CoursesPageViewModel : BaseViewModel
 
                 for (int i = 0; i < ids.Count; i++)
                 {
-                    corsiPrenotati += SelectedLessons.Where(s => s.Id == (int)ids[i]).Select(s => $"• {s.Corso} - {s.DataLezione} ({((int)statuses[i] == 1 ? AppResources.Accepted : AppResources.Reserve)})\n").First();
+                    corsiPrenotati += SelectedLessons.Where(s => s.Id == (int)ids[i]).Select(s => $"• {s.Corso} - {s.DataLezione} ({((int)statuses[i] == (int)Enums.StatiPrenotazionePosto.Accettato ? AppResources.Accepted : AppResources.Reserve)})\n").First();
                 }
 
                 TitleMsg = string.Empty;

@@ -175,8 +175,8 @@ public partial class ReservationsPageViewModel : BaseViewModel
         {
             // Only statuses 1 and 2 can be selected for cancellation, and only after they pass the
             // time checks.
-            if ((reservation.StatoPrenotazione == 1 ||
-            reservation.StatoPrenotazione == 2)
+            if ((reservation.StatoPrenotazione == (int)Enums.StatiPrenotazionePosto.Accettato ||
+            reservation.StatoPrenotazione == (int)Enums.StatiPrenotazionePosto.Prenotato)
             && CheckErasability(reservation))
             {           
                 reservation.IsSelected = true;
@@ -189,7 +189,7 @@ public partial class ReservationsPageViewModel : BaseViewModel
             SelectedLessons.Remove(reservation);
         }
     }
-    public void ShowConfimView()
+    public void ShowConfirmView()
     {
         if (SelectedLessons.Count > 0)
         {

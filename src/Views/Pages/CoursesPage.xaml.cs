@@ -29,7 +29,7 @@ public partial class CoursesPage : ContentPage
         availabilityPopup.HeaderTemplate = new DataTemplate(CreateAvailabilityLabel);
         availabilityPopup.ContentTemplate = CreateLessonsPopupContentTemplate();
         selectedLessonsPopup.ContentTemplate = CreateSelectedLessonsTemplate(CreatePlanningDayTemplate());
-        selectedLessonsPopup.FooterTemplate = new DataTemplate(new dn().LoadDataTemplate);
+        selectedLessonsPopup.FooterTemplate = new DataTemplate(new SelectedLessonsFooter().LoadDataTemplate);
         busyPopup.ContentTemplate = new DataTemplate(CreateLoadingView);
     }
 
@@ -91,9 +91,9 @@ public partial class CoursesPage : ContentPage
 
     public async void CheckBox_CheckedChanged(object sender, TappedEventArgs e)
     {
-        var checkBoxTapped = ((CheckBox)sender);
+        var checkBoxTapped = (CheckBox)sender;
         var planningView = (PlanningView)checkBoxTapped.BindingContext;
 
-        ((CheckBox)sender).IsChecked = await _coursesPageViewModel.CheckLessonAsync(planningView);
+        checkBoxTapped.IsChecked = await _coursesPageViewModel.CheckLessonAsync(planningView);
     }
 }

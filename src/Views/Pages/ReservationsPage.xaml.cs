@@ -55,7 +55,7 @@ public partial class ReservationsPage : ContentPage
     private void DeleteRes(object sender, EventArgs e)
     {
         // Cancelling waits for the user's confirmation.
-        _reservationsPageViewModel.ShowConfimView();
+        _reservationsPageViewModel.ShowConfirmView();
     }
 
     private object LoadLessonsListHeaderView() => CreatePopupLabel(null, "DeleteReservations", "H3Bold");

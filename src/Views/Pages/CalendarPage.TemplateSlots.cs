@@ -41,7 +41,7 @@ public partial class CalendarPage : ContentPage
 
     sealed class __DataTemplate_4_cs : TemplateSlot
     {
-        internal object LoadDataTemplate() => root.CreateCalendarsPopupOkTemplate().CreateContent();
+        internal object LoadDataTemplate() => root.CreateMessagePopupOkTemplate().CreateContent();
     }
 
     sealed class __DataTemplate_5_ct : TemplateSlot
@@ -61,7 +61,7 @@ public partial class CalendarPage : ContentPage
 
     sealed class __DataTemplate_8_cx : TemplateSlot
     {
-        internal object LoadDataTemplate() => root.LoadDataTemplate();
+        internal object LoadDataTemplate() => root.CreateFilterMenu();
     }
 
     sealed class __DataTemplate_9_cy : TemplateSlot
@@ -71,7 +71,7 @@ public partial class CalendarPage : ContentPage
 
     sealed class __DataTemplate_10_da : TemplateSlot
     {
-        internal object LoadDataTemplate() => root.CreateCustomEventTemplate(true).CreateContent();
+        internal object LoadDataTemplate() => root.CreateBusyTemplate(true).CreateContent();
     }
 
     private Label CreateMessageLabel(string path, string style)

@@ -22,7 +22,7 @@ public partial class CalendarPage : ContentPage
 {
     private bool IsProgressStarted;
 
-    DataTemplate CreateCustomEventTemplate(bool enabled)
+    DataTemplate CreateBusyTemplate(bool enabled)
     {
         return new DataTemplate(() =>
         {

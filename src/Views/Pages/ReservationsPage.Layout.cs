@@ -92,7 +92,7 @@ public partial class ReservationsPage : ContentPage
 			PopupStyle = new PopupStyle { PopupBackground = GetBrush("Gray100") },
 			HeaderTemplate = new DataTemplate(LoadLessonsListHeaderView),
 			ContentTemplate = CreateSelectedLessonsTemplate(),
-			FooterTemplate = new DataTemplate(new eu { parentValues = new object[] { this } }.LoadDataTemplate)
+			FooterTemplate = new DataTemplate(new ConfirmationButtons { parentValues = new object[] { this } }.LoadDataTemplate)
 		};
 		lessonsPopup.SetBinding(SfPopup.IsOpenProperty, "IsSelectedLessonsListOpen");
 		mainLayout.Children.Add(lessonsPopup);

@@ -6,7 +6,7 @@ using Microsoft.Maui.Layouts;
 namespace ClubManagerPRO.Views.Pages;
 public partial class CoursesPage : ContentPage
 {
-    private sealed partial class dn
+    private sealed partial class SelectedLessonsFooter
     {
         internal object LoadDataTemplate()
         {

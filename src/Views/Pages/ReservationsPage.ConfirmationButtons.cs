@@ -7,7 +7,7 @@ using Microsoft.Maui.Layouts;
 namespace ClubManagerPRO.Views.Pages {
 	public partial class ReservationsPage : global::Microsoft.Maui.Controls.ContentPage {
 		
-		private sealed partial class eu {
+		private sealed partial class ConfirmationButtons {
 			internal object[] parentValues;
 			internal object LoadDataTemplate() {
 				// The last parent value is the page itself. Its listView serves as the binding

@@ -7,7 +7,7 @@ namespace ClubManagerPRO.Views.Pages
 {
     public partial class CalendarPage : ContentPage
     {
-        private DataTemplate CreateCalendarsPopupOkTemplate()
+        private DataTemplate CreateMessagePopupOkTemplate()
         {
             return new DataTemplate(() =>
             {

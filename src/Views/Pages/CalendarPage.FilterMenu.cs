@@ -17,7 +17,7 @@ public partial class CalendarPage : ContentPage
     /// not bookable from the app, then booked and waitlisted, then all classes, split by thin
     /// separators.
     /// </summary>
-    private object LoadDataTemplate()
+    private object CreateFilterMenu()
     {
         // Looks a key up in the page's own resources first and falls back to the application
         // resources; the indexer on the fallback throws if neither dictionary defines the key.
