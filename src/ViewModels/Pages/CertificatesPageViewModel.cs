@@ -31,12 +31,12 @@ namespace ClubManagerPRO.ViewModels.Pages
                 foreach (var c in certificates)
                 {
                     // A certificate is active only if its end date is after today in UTC; one
-                    // ending today counts as expired. Index 0 means active, 1 expired.
-                    int idx = c.DataFine > DateOnly.FromDateTime(DateTime.UtcNow) ? 0 : 1;
-                    c.StatoLbl = idx == 0 ? AppResources.Active : AppResources.Expired;
-                    // The colour is looked up by the same index in the app resources; if the key
+                    // ending today counts as expired.
+                    int state = (int)(c.DataFine > DateOnly.FromDateTime(DateTime.UtcNow) ? Constants.StateSubscription.Active : Constants.StateSubscription.Expired);
+                    c.StatoLbl = state == (int)Constants.StateSubscription.Active ? AppResources.Active : AppResources.Expired;
+                    // The colour is looked up by the same state in the app resources; if the key
                     // is absent the certificate keeps its default colour.
-                    if (Application.Current!.Resources.TryGetValue(Constants.ColoriStatoAbbonamento[idx], out object? color))
+                    if (Application.Current!.Resources.TryGetValue(Constants.ColoriStatoAbbonamento[state], out object? color))
                         c.Colore = (Color)color;
                     CertificatesList.Add(c);
                 }

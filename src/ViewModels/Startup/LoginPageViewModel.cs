@@ -18,7 +18,7 @@ public partial class LoginPageViewModel : BaseViewModel
    private string usernameErrorMessage;
 
    [ObservableProperty]
-   private string passwordEerrorMessage;
+   private string passwordErrorMessage;
 
    #endregion
 
@@ -32,7 +32,7 @@ public partial class LoginPageViewModel : BaseViewModel
          return;
 
       // Clears earlier validation messages so only the current failure is shown.
-      UsernameErrorMessage = PasswordEerrorMessage = string.Empty;
+      UsernameErrorMessage = PasswordErrorMessage = string.Empty;
 
       if (Validate())
       {
@@ -97,7 +97,7 @@ public partial class LoginPageViewModel : BaseViewModel
 
       if (string.IsNullOrEmpty(Password))
       {
-         PasswordEerrorMessage = AppResources.InputRequiredError;
+         PasswordErrorMessage = AppResources.InputRequiredError;
          return false;
       }
 

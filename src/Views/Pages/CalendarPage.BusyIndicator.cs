@@ -42,7 +42,7 @@ public partial class CalendarPage : ContentPage
                     IsRunning = true,
                     IndicatorColor = (Color)Application.Current!.Resources["Primary"],
                     TextColor = (Color)Application.Current.Resources["Tertiary"],
-                    Title = (string)((IMarkupExtension)new TranslateExtension { Text = "Loading" }).ProvideValue(null!),
+                    Title = new TranslateExtension { Text = "Loading" }.ProvideValue(null),
                 }
             };
         });

@@ -25,7 +25,7 @@ public partial class CalendarPage : ContentPage
 
             var declineButton = new Button
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "Decline" }).ProvideValue(null),
+                Text = new TranslateExtension { Text = "Decline" }.ProvideValue(null),
                 Style = FindStyle("EmptyButton"),
                 Margin = new Thickness(5, 0),
                 HorizontalOptions = LayoutOptions.End

@@ -22,7 +22,7 @@ public partial class CoursesPage : ContentPage
     {
         // ProvideValue is called with a null service provider, so TranslateExtension must not rely
         // on one.
-        return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+        return new TranslateExtension { Text = key }.ProvideValue(null);
     }
 
     /// <summary>

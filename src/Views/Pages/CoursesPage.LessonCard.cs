@@ -195,7 +195,7 @@ public partial class CoursesPage : ContentPage
             var bookedLabel = new Label
             {
                 Style = (Style)GetTemplateResource("H5"),
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "Booked" }).ProvideValue(null),
+                Text = new TranslateExtension { Text = "Booked" }.ProvideValue(null),
                 TextColor = (Color)GetTemplateResource("Secondary"),
                 TextTransform = TextTransform.Uppercase,
                 VerticalTextAlignment = TextAlignment.Center,

@@ -20,7 +20,7 @@ public partial class CoursesPage : ContentPage
             IsRunning = true,
             IndicatorColor = (Color)Application.Current.Resources["Primary"],
             TextColor = (Color)Application.Current.Resources["Tertiary"],
-            Title = (string)((IMarkupExtension)new TranslateExtension { Text = "Loading" }).ProvideValue(null)
+            Title = new TranslateExtension { Text = "Loading" }.ProvideValue(null)
         };
 
         // On a phone or tablet the card is sized 150 or 300 and rounded 25 or 50; any other idiom

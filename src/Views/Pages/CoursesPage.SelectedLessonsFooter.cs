@@ -22,7 +22,7 @@ public partial class CoursesPage : ContentPage
 
             var editButton = new Button
             {
-                Text = (string)((IMarkupExtension)new TranslateExtension { Text = "Edit" }).ProvideValue(null),
+                Text = new TranslateExtension { Text = "Edit" }.ProvideValue(null),
                 Padding = new Thickness(10.0, 0.0),
                 Margin = new Thickness(5.0, 0.0),
                 HorizontalOptions = LayoutOptions.End,

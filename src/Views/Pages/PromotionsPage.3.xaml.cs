@@ -33,7 +33,7 @@ public partial class PromotionsPage : ContentPage
         });
         emptyView.Children.Add(new Label
         {
-            Text = (string)((IMarkupExtension)new TranslateExtension { Text = "NoItems" }).ProvideValue(null),
+            Text = new TranslateExtension { Text = "NoItems" }.ProvideValue(null),
             Style = (Style)Application.Current.Resources["H2"],
             TextColor = Colors.White,
             HorizontalTextAlignment = TextAlignment.Center,

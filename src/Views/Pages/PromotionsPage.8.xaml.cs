@@ -189,6 +189,6 @@ public partial class PromotionsPage : ContentPage
 	{
 		// Calls the markup extension outside XAML, so no service provider exists; null is passed
 		// on the assumption that this extension does not use it.
-		return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null!);
+		return new TranslateExtension { Text = key }.ProvideValue(null);
 	}
 }

@@ -247,7 +247,7 @@ public partial class PromotionsPage : ContentPage
                         // The markup extension is invoked directly with a null service provider,
                         // so the text is resolved once when the cell is built and does not follow
                         // later language changes.
-                        return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+                        return new TranslateExtension { Text = key }.ProvideValue(null);
                 }
         }
 }

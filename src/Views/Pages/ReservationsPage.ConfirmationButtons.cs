@@ -28,9 +28,9 @@ namespace ClubManagerPRO.Views.Pages {
 					Application.Current.Resources.TryGetValue("EmptyButton", out emptyButtonStyle);
 
 				var declineButton = new Button {
-					Text = (string)((IMarkupExtension)new global::ClubManagerPRO.Extensions.TranslateExtension() {
+					Text = new global::ClubManagerPRO.Extensions.TranslateExtension() {
 						Text = "Decline"
-					}).ProvideValue(null),
+					}.ProvideValue(null),
 					Style = emptyButtonStyle as Style,
 					Margin = new Thickness(5d, 0d),
 					HorizontalOptions = LayoutOptions.End
@@ -47,9 +47,9 @@ namespace ClubManagerPRO.Views.Pages {
 				layout.Children.Add(declineButton);
 
 				var cancelButton = new Button {
-					Text = (string)((IMarkupExtension)new global::ClubManagerPRO.Extensions.TranslateExtension() {
+					Text = new global::ClubManagerPRO.Extensions.TranslateExtension() {
 						Text = "ConfirmCancellation"
-					}).ProvideValue(null),
+					}.ProvideValue(null),
 					Padding = new Thickness(10d, 0d),
 					FontSize = new OnIdiom<double> {
 						Phone = 12d,

@@ -200,7 +200,7 @@ namespace ClubManagerPRO.Views.Pages
                 // Calls the markup extension directly with a null service provider because no XAML
                 // parser context exists in code; the text is fixed at build time and does not
                 // follow a later language change.
-                return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+                return new TranslateExtension { Text = key }.ProvideValue(null);
             }
         }
     }

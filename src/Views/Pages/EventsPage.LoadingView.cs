@@ -21,7 +21,7 @@ public partial class EventsPage : ContentPage
             IsRunning = true,
             IndicatorColor = (Color)Application.Current!.Resources["Primary"],
             TextColor = (Color)Application.Current!.Resources["Tertiary"],
-            Title = (string)((IMarkupExtension)new TranslateExtension { Text = "Loading" }).ProvideValue(null!)
+            Title = new TranslateExtension { Text = "Loading" }.ProvideValue(null)
         };
 
         // Corner radius doubles along with size (25 to 50), so tablet and phone cards keep the

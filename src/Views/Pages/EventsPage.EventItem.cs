@@ -7,9 +7,8 @@ using System.Xml.Serialization;
 namespace ClubManagerPRO.Views.Pages;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
-
 public partial class EventsPage : ContentPage
-    {
+{
     // Item layout for one CommunicationViewModel event card.
     private DataTemplate CreateEventItemTemplate()
     {

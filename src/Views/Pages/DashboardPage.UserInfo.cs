@@ -80,7 +80,7 @@ namespace ClubManagerPRO.Views.Pages
 
                 var membershipLabel = new Label
                 {
-                    Text = (string)((IMarkupExtension)new TranslateExtension { Text = "GymMembership" }).ProvideValue(null),
+                    Text = new TranslateExtension { Text = "GymMembership" }.ProvideValue(null),
                     Style = (Style)FindResource("H4Bold"),
                     HorizontalOptions = LayoutOptions.Start,
                     TextColor = (Color)FindResource("Gray900")

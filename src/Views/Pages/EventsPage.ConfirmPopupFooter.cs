@@ -27,7 +27,7 @@ public partial class EventsPage : ContentPage
 			};
 			Button declineButton = new Button()
 			{
-				Text = (string)((IMarkupExtension)new TranslateExtension { Text = "Decline" }).ProvideValue(null!),
+				Text = new TranslateExtension { Text = "Decline" }.ProvideValue(null),
 				Style = (Style)(Resources.TryGetValue("EmptyButton", out var emptyButtonStyle) ? emptyButtonStyle : Application.Current!.Resources["EmptyButton"]),
 				Margin = new Thickness(5, 0),
 				HorizontalOptions = LayoutOptions.End
@@ -41,14 +41,14 @@ public partial class EventsPage : ContentPage
 			flexLayout.Children.Add(declineButton);
 			// On phones the corner radius is half the height (13 of 26), which rounds the ends
 			// fully; other devices keep the same ratio (15 of 30).
-			Button BookingButton = new Button()
+			Button bookingButton = new Button()
 			{
 				Padding = new Thickness(10, 0),
 				FontSize = Device.Idiom == TargetIdiom.Phone ? 12 : 16,
 				HeightRequest = Device.Idiom == TargetIdiom.Phone ? 26 : 30,
 				CornerRadius = Device.Idiom == TargetIdiom.Phone ? 13 : 15,
 			};
-			BookingButton.SetBinding(Button.TextProperty, "ConfirmationBtnMsg");
+			bookingButton.SetBinding(Button.TextProperty, "ConfirmationBtnMsg");
 			EventToCommandBehavior bookingBehavior = new EventToCommandBehavior
 			{
 				EventName = "Clicked"
@@ -57,8 +57,8 @@ public partial class EventsPage : ContentPage
 			// "." binds the parameter to the whole binding context of the row, so BookCommand
 			// receives the page data object rather than a single property.
 			bookingBehavior.SetBinding(EventToCommandBehavior.CommandParameterProperty, ".");
-			BookingButton.Behaviors.Add(bookingBehavior);
-			flexLayout.Children.Add(BookingButton);
+			bookingButton.Behaviors.Add(bookingBehavior);
+			flexLayout.Children.Add(bookingButton);
 
 			return flexLayout;
 		});

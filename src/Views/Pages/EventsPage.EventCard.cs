@@ -265,6 +265,6 @@ public partial class EventsPage : ContentPage
     {
         // The extension is called directly with no service provider, so the translation is
         // resolved once when the control is built.
-        return (string)((IMarkupExtension)new TranslateExtension { Text = key }).ProvideValue(null);
+        return new TranslateExtension { Text = key }.ProvideValue(null);
     }
 }
