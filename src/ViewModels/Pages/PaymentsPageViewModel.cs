@@ -34,12 +34,12 @@ namespace ClubManagerPRO.ViewModels.Pages
                 {
                     // Only labels and color are set; the stored objects are the ones added to the
                     // list.
-                    revenue.StatoLbl    = revenue.Trasferito ? AppResources.Transferred : AppResources.NotTransferred;
-                    // IdTipoIncasso 11 is shown as PayPal; every other type is shown as credit
+                    revenue.StatoLbl = revenue.Trasferito ? AppResources.Transferred : AppResources.NotTransferred;
+                    // A PayPal receipt type is shown as PayPal; every other type is shown as credit
                     // card.
-                    revenue.TipoIncassoLbl = revenue.IdTipoIncasso == 11 ? "PayPal" : AppResources.CreditCard;
+                    revenue.TipoIncassoLbl = revenue.IdTipoIncasso == PaymentType.Paypal ? "PayPal" : AppResources.CreditCard;
                     // The color index is 1 when the revenue is not transferred and 0 when it is.
-                    var key             = !revenue.Trasferito ? 1 : 0;
+                    var key = !revenue.Trasferito ? 1 : 0;
                     // If the resource key is missing, the color is left unchanged.
                     if (Application.Current.Resources.TryGetValue(Constants.ColoriStatoAbbonamento[key], out object objColor))
                         revenue.Colore = (Color)objColor;

@@ -22,7 +22,7 @@ public partial class PromotionsPageViewModel : BaseViewModel
 {
     private readonly Realm realm;
     private readonly bool hasPayments;
-    private List<Promotion> communications;
+    private List<Promotion> promotions;
 
     [ObservableProperty] private ObservableCollection<CommunicationViewModel> _promotionsList = [];
 
@@ -55,7 +55,7 @@ public partial class PromotionsPageViewModel : BaseViewModel
         try
         {
             PromotionsList = [];
-            communications = await DataService.GetPromotionsAsync();
+            promotions = await DataService.GetPromotionsAsync();
             var subscriptionsTypologies = await DataService.GetSubscriptionTypologiesAsync(false);
             var payments = realm.All<Revenue>().ToList();
             // The list is filled on the UI dispatcher because PromotionsList is bound to the page
@@ -63,31 +63,31 @@ public partial class PromotionsPageViewModel : BaseViewModel
             await Task.Run(() => { Application.Current?.Dispatcher.Dispatch(() =>
             {
                 // Divisor that turns Sconto from a percentage into a fraction.
-                var discountIndex = 100;
-                foreach (var communication in communications)
+                var hundredPercent = 100;
+                foreach (var promotion in promotions)
                 {
-                    if (communication.IdTipoAbbonamento is not null && communication.Sconto is not null)
+                    if (promotion.IdTipoAbbonamento is not null && promotion.Sconto is not null)
                     {
-                        var subscriptionTypology = subscriptionsTypologies.FirstOrDefault(x => x.IdTipoAbbonamento == communication.IdTipoAbbonamento);
+                        var subscriptionTypology = subscriptionsTypologies.FirstOrDefault(x => x.IdTipoAbbonamento == promotion.IdTipoAbbonamento);
                         // Sconto is a percentage off the typology's Importo: an Importo of 50 with
                         // Sconto 20 gives 50 - 50 * 20 / 100 = 40. The computed price is written
                         // back onto the Promotion, so Buy and SavePayment read the discounted
                         // value; a typology missing from the list leaves no price.
-                        communication.Prezzo = subscriptionTypology?.Importo - (subscriptionTypology?.Importo * (decimal)communication.Sconto / discountIndex);
+                        promotion.Prezzo = subscriptionTypology?.Importo - (subscriptionTypology?.Importo * (decimal)promotion.Sconto / hundredPercent);
                     }
                     PromotionsList.Add(new CommunicationViewModel
                     {
-                        Id = communication.IdPromozione,
-                        Titolo = communication.Titolo,
-                        Foto = communication.Foto,
-                        Data = $"{communication.DataInizio:d} - {communication.DataFine:d}",
-                        Descrizione = communication.Descrizione,
-                        Prezzo = communication.Prezzo,
-                        IdTipoAbbonamento = communication.IdTipoAbbonamento,
+                        Id = promotion.IdPromozione,
+                        Titolo = promotion.Titolo,
+                        Foto = promotion.Foto,
+                        Data = $"{promotion.DataInizio:d} - {promotion.DataFine:d}",
+                        Descrizione = promotion.Descrizione,
+                        Prezzo = promotion.Prezzo,
+                        IdTipoAbbonamento = promotion.IdTipoAbbonamento,
                         IsDescVisible = false,
                         IconDescButton = "〉",
-                        HasPrice = hasPayments && communication.Prezzo is not null && communication.Prezzo > 0 && communication.IdTipoAbbonamento is not null && !payments.Any(p => p.IdTipoAbbonamento == communication.IdTipoAbbonamento && !p.Trasferito),
-                        InProcessing = payments.Any(p => p.IdTipoAbbonamento == communication.IdTipoAbbonamento && !p.Trasferito)
+                        HasPrice = hasPayments && promotion.Prezzo is not null && promotion.Prezzo > 0 && promotion.IdTipoAbbonamento is not null && !payments.Any(p => p.IdTipoAbbonamento == promotion.IdTipoAbbonamento && !p.Trasferito),
+                        InProcessing = payments.Any(p => p.IdTipoAbbonamento == promotion.IdTipoAbbonamento && !p.Trasferito)
                     });
                 }
             });});
@@ -115,7 +115,7 @@ public partial class PromotionsPageViewModel : BaseViewModel
         ConfirmPayment = AppResources.Buy + " " + AppResources.Subscription;
         // Keeps the full Promotion, not the card view model, because SavePayment needs Sconto and
         // IdPromozione.
-        SelectedPromotion = communications.First(p => p.IdPromozione == c.Id);
+        SelectedPromotion = promotions.First(p => p.IdPromozione == c.Id);
     }
 
     [RelayCommand]
@@ -125,7 +125,7 @@ public partial class PromotionsPageViewModel : BaseViewModel
         {
             { "PaymentDetails", new PaymentDetails { TipoPagamento = paymentType, ImportoDovuto = SelectedPromotion.Prezzo.Value, Nome = SelectedPromotion.Titolo, IsSubscription = false } }
         };
-        Shell.Current.GoToAsync($"PaymentModalPage", true, parameters);
+        Shell.Current.GoToAsync("PaymentModalPage", true, parameters);
     }
     
     [RelayCommand]

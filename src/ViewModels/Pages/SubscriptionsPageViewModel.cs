@@ -85,8 +85,7 @@ public partial class SubscriptionsPageViewModel : BaseViewModel
                 Subscriptions = new(subscriptions);
             }
 
-            var result = await DataService.GetSubscriptionTypologiesAsync(false);
-            List<SubscriptionTypologies> subscriptionsTypologies = result;
+            List<SubscriptionTypologies> subscriptionsTypologies = await DataService.GetSubscriptionTypologiesAsync(false);
             if (subscriptionsTypologies != null)
             {
                 subscriptionsTypologies = subscriptionsTypologies.Where(s => s.FlagVisibileApp).ToList();
@@ -134,7 +133,7 @@ public partial class SubscriptionsPageViewModel : BaseViewModel
                             // type and no local Revenue for that type is still untransferred. A
                             // second subscription of the same type, or a pending payment, hides
                             // the button.
-                            subscription.HasPayments = hasPayments && subscription.Stato != 3 && subscription.FlagVisibileApp && subscription.ImportoDovuto > 0 && !subscription.TipoStipulaArchiviata
+                            subscription.HasPayments = hasPayments && subscription.Stato != (int)Constants.StateSubscription.Pending && subscription.FlagVisibileApp && subscription.ImportoDovuto > 0 && !subscription.TipoStipulaArchiviata
                                 && Subscriptions.Where(s => s.IdTipoAbbonamento == subscription.IdTipoAbbonamento).Count() <= 1
                                 && !payments.Any(p => p.IdTipoAbbonamento == subscription.IdTipoAbbonamento && !p.Trasferito);
                             // A Revenue not yet marked Trasferito counts as a payment still being
@@ -196,7 +195,7 @@ public partial class SubscriptionsPageViewModel : BaseViewModel
                                 HasDate = !string.IsNullOrEmpty(subscriptionTypology.NomeCategoria),
                                 Dettaglio = subscriptionTypology.NomeCategoria,
                                 IsNotSubscription = true,
-                                HasPayments = hasPayments && (subscriptionTypology.Importo > 0) && !Subscriptions.Any(s => s.IdTipoAbbonamento == subscriptionTypology.IdTipoAbbonamento && (s.Stato == 0 || s.Stato == 3)) && !payments.Any(p => p.IdTipoAbbonamento == subscriptionTypology.IdTipoAbbonamento && !p.Trasferito),
+                                HasPayments = hasPayments && (subscriptionTypology.Importo > 0) && !Subscriptions.Any(s => s.IdTipoAbbonamento == subscriptionTypology.IdTipoAbbonamento && (s.Stato == (int)Constants.StateSubscription.Active || s.Stato == (int)Constants.StateSubscription.Pending)) && !payments.Any(p => p.IdTipoAbbonamento == subscriptionTypology.IdTipoAbbonamento && !p.Trasferito),
                                 InProcessing = payments.Any(p => p.IdTipoAbbonamento == subscriptionTypology.IdTipoAbbonamento && !p.Trasferito),
                                 HasDiscount = hasDiscount,
                                 DiscountTD = hasDiscount ? TextDecorations.Strikethrough : TextDecorations.None,
@@ -377,9 +376,9 @@ public partial class SubscriptionsPageViewModel : BaseViewModel
                         // The member-type discount is sent as a JSON object with the keys id, d
                         // and s, holding the type id, the type name and the percentage.
                         var userTypeDiscount = new JObject();
-                        userTypeDiscount.Add(new JProperty("id", (App.UserDetails.IdTipoUtente)));
-                        userTypeDiscount.Add(new JProperty("d", (App.UserDetails.TipoUtente)));
-                        userTypeDiscount.Add(new JProperty("s", (App.UserDetails.ScontoPercentuale)));
+                        userTypeDiscount.Add(new JProperty("id", App.UserDetails.IdTipoUtente));
+                        userTypeDiscount.Add(new JProperty("d", App.UserDetails.TipoUtente));
+                        userTypeDiscount.Add(new JProperty("s", App.UserDetails.ScontoPercentuale));
                         discounts.UserTypeDiscount = JsonConvert.SerializeObject(userTypeDiscount);
                     }
 

@@ -8,12 +8,12 @@ namespace ClubManagerPRO.Views.Details;
 
 public partial class PaymentModalPage : ContentPage
 {
-    private readonly PaymentModalPageViewModal _paymentModalPageViewModal;
+    private readonly PaymentModalPageViewModel _paymentModalPageViewModel;
 
     public PaymentModalPage()
     {
         InitializeComponent();
-        this.BindingContext = _paymentModalPageViewModal = new PaymentModalPageViewModal();
+        this.BindingContext = _paymentModalPageViewModel = new PaymentModalPageViewModel();
     }
     protected override void OnAppearing()
     {
@@ -22,7 +22,7 @@ public partial class PaymentModalPage : ContentPage
     }
     async void Init()
     {
-        var paymentDetails = _paymentModalPageViewModal.PaymentDetails;
+        var paymentDetails = _paymentModalPageViewModel.PaymentDetails;
         if (paymentDetails.TipoPagamento == "paypal")
         {
             stripeView.IsVisible = false;
@@ -46,19 +46,19 @@ public partial class PaymentModalPage : ContentPage
         return (value ?? string.Empty).Replace("\\", "\\\\").Replace("'", "\\'");
     }
 
-    private void JsExampleWebView_NavigatingAsync(object sender, WebNavigatingEventArgs e)
+    private void PaymentWebView_Navigating(object sender, WebNavigatingEventArgs e)
     {
         if (e.Url.Contains("runcsharp", StringComparison.CurrentCultureIgnoreCase))
         {
             var splitUrl = e.Url.Split("?");
-            var splitId = splitUrl[1].Split("=")[1].Split("&")[0];
+            var transactionId = splitUrl[1].Split("=")[1].Split("&")[0];
 
             e.Cancel = true;
             WeakReferenceMessenger.Default.Send(new PaymentInfo()
             {
-                TransactionId = splitId,
-                PaymentMethod = _paymentModalPageViewModal.PaymentDetails.TipoPagamento == "paypal" ? PaymentType.Paypal : PaymentType.Stripe,
-                IsSubscription = _paymentModalPageViewModal.PaymentDetails.IsSubscription
+                TransactionId = transactionId,
+                PaymentMethod = _paymentModalPageViewModel.PaymentDetails.TipoPagamento == "paypal" ? PaymentType.Paypal : PaymentType.Stripe,
+                IsSubscription = _paymentModalPageViewModel.PaymentDetails.IsSubscription
             });
             Shell.Current.GoToAsync("..");
         }

@@ -34,7 +34,7 @@ namespace ClubManagerPRO.Views.Pages
         {
             var scope = new Microsoft.Maui.Controls.Internals.NameScope();
             ((Microsoft.Maui.Controls.Internals.INameScope)scope).RegisterName("this", this);
-            return new eg { _scope0 = scope }.LoadDataTemplate();
+            return new PromotionCard { _scope0 = scope }.LoadDataTemplate();
         }
 
         private object CreatePromotionPopupContent() => new PromotionMessageView();

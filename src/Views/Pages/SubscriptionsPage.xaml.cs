@@ -12,14 +12,14 @@ public partial class SubscriptionsPage
         // BindingContext and the field share one view model instance, so bindings and the handlers
         // here act on the same state.
         BindingContext = _subscriptionsPageViewModel = subscriptionsPageViewModel;
-        sunscriptionsView.ItemsSource = _subscriptionsPageViewModel.SubscriptionList;
+        subscriptionsView.ItemsSource = _subscriptionsPageViewModel.SubscriptionList;
         // The view model outlives the page: the new carousel starts on the first list.
         _subscriptionsPageViewModel.TabViewSelectionChanged(0);
-        sunscriptionsView.ItemTemplate = new DataTemplate(CreateSubscriptionList);
+        subscriptionsView.ItemTemplate = new DataTemplate(CreateSubscriptionList);
         showPopup.ContentTemplate = new DataTemplate(() =>
         {
             var scope = Microsoft.Maui.Controls.Internals.NameScope.GetNameScope(this);
-            return new fn { _scope0 = scope, _scope3 = scope, _scope93 = scope, _scope104 = scope }.LoadDataTemplate();
+            return new PaymentSummary { _scope0 = scope, _scope3 = scope, _scope93 = scope, _scope104 = scope }.LoadDataTemplate();
         });
     }
 
@@ -47,11 +47,11 @@ public partial class SubscriptionsPage
             {
                 // Setting Position raises PositionChanged, which pushes this index back to the tab
                 // selection.
-                sunscriptionsView.Position = Convert.ToInt32(args.Parameter);
+                subscriptionsView.Position = Convert.ToInt32(args.Parameter);
                 return;
             }
                 
-            sunscriptionsView.ScrollTo(Convert.ToInt32(args.Parameter));
+            subscriptionsView.ScrollTo(Convert.ToInt32(args.Parameter));
         });
     }
 

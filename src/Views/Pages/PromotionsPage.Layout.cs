@@ -76,7 +76,7 @@ public partial class PromotionsPage : ContentPage
             AnimationMode = PopupAnimationMode.Fade,
             AutoSizeMode = PopupAutoSizeMode.Width,
             PopupStyle = new PopupStyle { PopupBackground = new SolidColorBrush((Color)Application.Current.Resources["Gray100"]) },
-            HeaderTemplate = new DataTemplate(new ek { parentValues = new object[] { this } }.LoadDataTemplate),
+            HeaderTemplate = new DataTemplate(new PaymentHeader { parentValues = new object[] { this } }.LoadDataTemplate),
             ContentTemplate = CreatePaymentSummaryTemplate(),
             FooterTemplate = CreateDeclineButtonTemplate(),
         };

@@ -6,11 +6,11 @@ using System.Diagnostics.CodeAnalysis;
 namespace ClubManagerPRO.ViewModels.Details
 {
     [QueryProperty(nameof(PaymentDetails), nameof(PaymentDetails))]
-    public partial class PaymentModalPageViewModal : BaseViewModel
+    public partial class PaymentModalPageViewModel : BaseViewModel
     {
         [ObservableProperty]
         private PaymentDetails _paymentDetails;
 
-        public PaymentModalPageViewModal() { }
+        public PaymentModalPageViewModel() { }
     }
 }

@@ -11,7 +11,7 @@ namespace ClubManagerPRO.Views.Pages
 {
     public partial class SubscriptionsPage : ContentPage
     {
-        private sealed partial class fn
+        private sealed partial class PaymentSummary
         {
             internal Microsoft.Maui.Controls.Internals.INameScope _scope0, _scope3, _scope93, _scope104;
             /// <summary>

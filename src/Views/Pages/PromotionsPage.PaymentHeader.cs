@@ -1,30 +1,30 @@
 #pragma warning disable
 namespace ClubManagerPRO.Views.Pages;
-public partial class PromotionsPage : global::Microsoft.Maui.Controls.ContentPage
+public partial class PromotionsPage : ContentPage
 {
-    private sealed partial class ek {
+    private sealed partial class PaymentHeader {
         /// <summary>
         /// Builds the heading for each use of the payment confirmation template. A missing "H3Bold"
         /// or "Gray900" key throws when the template loads, not at build time.
         /// </summary>
         internal object LoadDataTemplate()
         {
-            var label = new global::Microsoft.Maui.Controls.Label();
+            var label = new Label();
             // The path is resolved against the label's BindingContext, which comes from where the
             // template is used. If that object has no ConfirmPayment property, the binding does
             // not throw and the text stays unset.
-            label.SetBinding(global::Microsoft.Maui.Controls.Label.TextProperty, new global::Microsoft.Maui.Controls.Binding("ConfirmPayment"));
+            label.SetBinding(Label.TextProperty, new Binding("ConfirmPayment"));
             // The cast throws InvalidCastException if the key exists but holds something other
             // than a Style, for example a colour defined under the same name.
-            label.Style = (global::Microsoft.Maui.Controls.Style)FindResource("H3Bold");
+            label.Style = (Style)FindResource("H3Bold");
             // This is set after Style on purpose. A value set directly on the label overrides any
             // TextColor setter inside H3Bold, so the dark grey always wins over the shared style's
             // colour.
-            label.TextColor = (global::Microsoft.Maui.Graphics.Color)FindResource("Gray900");
+            label.TextColor = (Color)FindResource("Gray900");
             // Both axes are centred, so the text sits in the middle of whatever space the
             // template's container gives the label.
-            label.HorizontalTextAlignment = global::Microsoft.Maui.TextAlignment.Center;
-            label.VerticalTextAlignment = global::Microsoft.Maui.TextAlignment.Center;
+            label.HorizontalTextAlignment = TextAlignment.Center;
+            label.VerticalTextAlignment = TextAlignment.Center;
             return label;
         }
 
@@ -45,20 +45,20 @@ public partial class PromotionsPage : global::Microsoft.Maui.Controls.ContentPag
                 {
                     // For an element, only its own Resources dictionary is searched here. Its
                     // ancestors are reached only if they appear later in parentValues.
-                    if (parent is global::Microsoft.Maui.Controls.VisualElement element && element.Resources.TryGetValue(key, out var elementValue))
+                    if (parent is VisualElement element && element.Resources.TryGetValue(key, out var elementValue))
                         return elementValue;
-                    if (parent is global::Microsoft.Maui.Controls.ResourceDictionary dictionary && dictionary.TryGetValue(key, out var dictionaryValue))
+                    if (parent is ResourceDictionary dictionary && dictionary.TryGetValue(key, out var dictionaryValue))
                         return dictionaryValue;
                 }
             }
             // Application resources are the last fallback. When Application.Current is null, as it
             // can be outside a running app, this check fails and the method throws.
-            if (global::Microsoft.Maui.Controls.Application.Current is { } application && application.Resources.TryGetValue(key, out var applicationValue))
+            if (Application.Current is { } application && application.Resources.TryGetValue(key, out var applicationValue))
                 return applicationValue;
-            throw new global::System.Collections.Generic.KeyNotFoundException($"StaticResource not found for key {key}");
+            throw new KeyNotFoundException($"StaticResource not found for key {key}");
         }
     }
-    private sealed partial class ek {
+    private sealed partial class PaymentHeader {
 
         /// <summary>
         /// These are the enclosing objects searched by FindResource, in the same nearest-first
@@ -128,6 +128,6 @@ public partial class PromotionsPage : global::Microsoft.Maui.Controls.ContentPag
         internal global::Microsoft.Maui.Controls.Internals.NameScope _scope59;
         internal global::Microsoft.Maui.Controls.Internals.NameScope _scope60;
         internal global::Microsoft.Maui.Controls.Internals.NameScope _scope61;
-        public ek() {}
+        public PaymentHeader() {}
     }
 }
