@@ -1,3 +1,4 @@
+using CommunityToolkit.Maui.Behaviors;
 using CommunityToolkit.Maui.Views;
 using Syncfusion.Maui.Core;
 using ClubManagerPRO.ViewModels.Pages;
@@ -24,28 +25,28 @@ public partial class CalendarPage : ContentPage
         object FindResource(string key) =>
             Resources != null && Resources.TryGetValue(key, out var value)
                 ? value
-                : global::Microsoft.Maui.Controls.Application.Current.Resources[key];
+                : Application.Current.Resources[key];
 
-        var layout = new global::Microsoft.Maui.Controls.StackLayout
+        var layout = new StackLayout
         {
-            Padding = new global::Microsoft.Maui.Thickness(0,20),
+            Padding = new Thickness(0,20),
         };
-        var bookableButton = new global::Microsoft.Maui.Controls.Button
+        var bookableButton = new Button
         {
             // The casts throw if LabelButton or Gray900 resolve to a resource of another type.
-            Style = (global::Microsoft.Maui.Controls.Style)FindResource("LabelButton"),
-            TextColor = (global::Microsoft.Maui.Graphics.Color)FindResource("Gray900"),
+            Style = (Style)FindResource("LabelButton"),
+            TextColor = (Color)FindResource("Gray900"),
             FontSize = new OnIdiom<double>(){Phone=12, Tablet=16},
             Text = "Lezioni Prenotabili",
-            HorizontalOptions = global::Microsoft.Maui.Controls.LayoutOptions.Start,
+            HorizontalOptions = LayoutOptions.Start,
             HeightRequest = 30,
-            Padding = new global::Microsoft.Maui.Thickness(20,0),
+            Padding = new Thickness(20,0),
         };
         // A behavior instance can be attached to only one element, so each button gets its own
         // freshly built behavior instead of sharing one.
-        global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior CreateBookableBehavior()
+        EventToCommandBehavior CreateBookableBehavior()
         {
-            var behavior = new global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior
+            var behavior = new EventToCommandBehavior
             {
                 // The event name must match a public event on Button; the behavior looks it up by
                 // name when attached.
@@ -55,7 +56,7 @@ public partial class CalendarPage : ContentPage
             // button's, so the button fires the popup's TapOptionsCommand even though the template
             // content may carry a different context; if the popup has no BindingContext yet, the
             // binding yields no command and the click does nothing.
-            behavior.SetBinding(global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior.CommandProperty, new global::Microsoft.Maui.Controls.Binding("BindingContext.TapOptionsCommand", source: calendarsPopup));
+            behavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding("BindingContext.TapOptionsCommand", source: calendarsPopup));
             // This key is what the options command receives; the five keys prenotabili,
             // noprenotabiliapp, prenotate, riserva and tutte must stay in step with the values the
             // command's handler compares against.
@@ -64,23 +65,23 @@ public partial class CalendarPage : ContentPage
         }
         bookableButton.Behaviors.Add(CreateBookableBehavior());
         layout.Children.Add(bookableButton);
-        var notBookableFromAppButton = new global::Microsoft.Maui.Controls.Button
+        var notBookableFromAppButton = new Button
         {
-            Style = (global::Microsoft.Maui.Controls.Style)FindResource("LabelButton"),
-            TextColor = (global::Microsoft.Maui.Graphics.Color)FindResource("Gray900"),
+            Style = (Style)FindResource("LabelButton"),
+            TextColor = (Color)FindResource("Gray900"),
             FontSize = new OnIdiom<double>(){Phone=12, Tablet=16},
             Text = "Lezioni Non Prenotabili da App",
-            HorizontalOptions = global::Microsoft.Maui.Controls.LayoutOptions.Start,
+            HorizontalOptions = LayoutOptions.Start,
             HeightRequest = 30,
-            Padding = new global::Microsoft.Maui.Thickness(20,0),
+            Padding = new Thickness(20,0),
         };
-        global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior CreateNotBookableFromAppBehavior()
+        EventToCommandBehavior CreateNotBookableFromAppBehavior()
         {
-            var behavior = new global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior
+            var behavior = new EventToCommandBehavior
             {
                 EventName = "Clicked",
             };
-            behavior.SetBinding(global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior.CommandProperty, new global::Microsoft.Maui.Controls.Binding("BindingContext.TapOptionsCommand", source: calendarsPopup));
+            behavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding("BindingContext.TapOptionsCommand", source: calendarsPopup));
             behavior.CommandParameter = "noprenotabiliapp";
             return behavior;
         }
@@ -88,82 +89,82 @@ public partial class CalendarPage : ContentPage
         layout.Children.Add(notBookableFromAppButton);
         // A one-pixel line with ten units above and below separates the app-bookability filters
         // from the booking-status filters.
-        var firstSeparator = new global::Microsoft.Maui.Controls.BoxView
+        var firstSeparator = new BoxView
         {
             HeightRequest = 1,
-            BackgroundColor = (global::Microsoft.Maui.Graphics.Color)FindResource("Gray100"),
-            Margin = new global::Microsoft.Maui.Thickness(0,10),
+            BackgroundColor = (Color)FindResource("Gray100"),
+            Margin = new Thickness(0,10),
         };
         layout.Children.Add(firstSeparator);
-        var bookedButton = new global::Microsoft.Maui.Controls.Button
+        var bookedButton = new Button
         {
-            Style = (global::Microsoft.Maui.Controls.Style)FindResource("LabelButton"),
-            TextColor = (global::Microsoft.Maui.Graphics.Color)FindResource("Gray900"),
+            Style = (Style)FindResource("LabelButton"),
+            TextColor = (Color)FindResource("Gray900"),
             FontSize = new OnIdiom<double>(){Phone=12, Tablet=16},
             Text = "Lezioni Prenotate",
-            HorizontalOptions = global::Microsoft.Maui.Controls.LayoutOptions.Start,
+            HorizontalOptions = LayoutOptions.Start,
             HeightRequest = 30,
-            Padding = new global::Microsoft.Maui.Thickness(20,0),
+            Padding = new Thickness(20,0),
         };
-        global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior CreateBookedBehavior()
+        EventToCommandBehavior CreateBookedBehavior()
         {
-            var behavior = new global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior
+            var behavior = new EventToCommandBehavior
             {
                 EventName = "Clicked",
             };
-            behavior.SetBinding(global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior.CommandProperty, new global::Microsoft.Maui.Controls.Binding("BindingContext.TapOptionsCommand", source: calendarsPopup));
+            behavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding("BindingContext.TapOptionsCommand", source: calendarsPopup));
             behavior.CommandParameter = "prenotate";
             return behavior;
         }
         bookedButton.Behaviors.Add(CreateBookedBehavior());
         layout.Children.Add(bookedButton);
-        var reserveButton = new global::Microsoft.Maui.Controls.Button
+        var reserveButton = new Button
         {
-            Style = (global::Microsoft.Maui.Controls.Style)FindResource("LabelButton"),
-            TextColor = (global::Microsoft.Maui.Graphics.Color)FindResource("Gray900"),
+            Style = (Style)FindResource("LabelButton"),
+            TextColor = (Color)FindResource("Gray900"),
             FontSize = new OnIdiom<double>(){Phone=12, Tablet=16},
             Text = "Lezioni con Prenotazione in Riserva",
-            HorizontalOptions = global::Microsoft.Maui.Controls.LayoutOptions.Start,
+            HorizontalOptions = LayoutOptions.Start,
             HeightRequest = 30,
-            Padding = new global::Microsoft.Maui.Thickness(20,0),
+            Padding = new Thickness(20,0),
         };
-        global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior CreateReserveBehavior()
+        EventToCommandBehavior CreateReserveBehavior()
         {
-            var behavior = new global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior
+            var behavior = new EventToCommandBehavior
             {
                 EventName = "Clicked",
             };
-            behavior.SetBinding(global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior.CommandProperty, new global::Microsoft.Maui.Controls.Binding("BindingContext.TapOptionsCommand", source: calendarsPopup));
+            behavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding("BindingContext.TapOptionsCommand", source: calendarsPopup));
             behavior.CommandParameter = "riserva";
             return behavior;
         }
         reserveButton.Behaviors.Add(CreateReserveBehavior());
         layout.Children.Add(reserveButton);
         // Sets the all-classes option apart from the booking-status filters.
-        var secondSeparator = new global::Microsoft.Maui.Controls.BoxView
+        var secondSeparator = new BoxView
         {
             HeightRequest = 1,
-            BackgroundColor = (global::Microsoft.Maui.Graphics.Color)FindResource("Gray100"),
-            Margin = new global::Microsoft.Maui.Thickness(0,10),
+            BackgroundColor = (Color)FindResource("Gray100"),
+            Margin = new Thickness(0,10),
         };
         layout.Children.Add(secondSeparator);
-        var allButton = new global::Microsoft.Maui.Controls.Button
+        var allButton = new Button
         {
-            Style = (global::Microsoft.Maui.Controls.Style)FindResource("LabelButton"),
-            TextColor = (global::Microsoft.Maui.Graphics.Color)FindResource("Gray900"),
+            Style = (Style)FindResource("LabelButton"),
+            TextColor = (Color)FindResource("Gray900"),
             FontSize = new OnIdiom<double>(){Phone=12, Tablet=16},
             Text = "Tutte le Lezioni",
-            HorizontalOptions = global::Microsoft.Maui.Controls.LayoutOptions.Start,
+            HorizontalOptions = LayoutOptions.Start,
             HeightRequest = 30,
-            Padding = new global::Microsoft.Maui.Thickness(20,0),
+            Padding = new Thickness(20,0),
         };
-        global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior CreateAllBehavior()
+        EventToCommandBehavior CreateAllBehavior()
         {
-            var behavior = new global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior
+            var behavior = new EventToCommandBehavior
             {
                 EventName = "Clicked",
             };
-            behavior.SetBinding(global::CommunityToolkit.Maui.Behaviors.EventToCommandBehavior.CommandProperty, new global::Microsoft.Maui.Controls.Binding("BindingContext.TapOptionsCommand", source: calendarsPopup));
+            behavior.SetBinding(EventToCommandBehavior.CommandProperty, new Binding("BindingContext.TapOptionsCommand", source: calendarsPopup));
             behavior.CommandParameter = "tutte";
             return behavior;
         }

@@ -1,11 +1,12 @@
 #pragma warning disable
 using CommunityToolkit.Maui.Behaviors;
+using ClubManagerPRO.Extensions;
 using Microsoft.Maui;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Controls.Xaml;
 using Microsoft.Maui.Layouts;
 namespace ClubManagerPRO.Views.Pages {
-	public partial class ReservationsPage : global::Microsoft.Maui.Controls.ContentPage {
+	public partial class ReservationsPage : ContentPage {
 		
 		private sealed partial class ConfirmationButtons {
 			internal object[] parentValues;
@@ -28,7 +29,7 @@ namespace ClubManagerPRO.Views.Pages {
 					Application.Current.Resources.TryGetValue("EmptyButton", out emptyButtonStyle);
 
 				var declineButton = new Button {
-					Text = new global::ClubManagerPRO.Extensions.TranslateExtension() {
+					Text = new TranslateExtension() {
 						Text = "Decline"
 					}.ProvideValue(null),
 					Style = emptyButtonStyle as Style,
@@ -47,7 +48,7 @@ namespace ClubManagerPRO.Views.Pages {
 				layout.Children.Add(declineButton);
 
 				var cancelButton = new Button {
-					Text = new global::ClubManagerPRO.Extensions.TranslateExtension() {
+					Text = new TranslateExtension() {
 						Text = "ConfirmCancellation"
 					}.ProvideValue(null),
 					Padding = new Thickness(10d, 0d),
