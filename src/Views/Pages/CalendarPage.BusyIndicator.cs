@@ -9,13 +9,11 @@ using Syncfusion.Maui.Popup;
 using Syncfusion.Maui.ListView;
 using Microsoft.Maui.Graphics.Platform;
 using System.Globalization;
-
-
 #if IOS
-    using UIKit;
+using UIKit;
+#endif
 
-  #endif 
-  namespace ClubManagerPRO.Views.Pages;
+namespace ClubManagerPRO.Views.Pages;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class CalendarPage : ContentPage
