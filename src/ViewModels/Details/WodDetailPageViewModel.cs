@@ -36,8 +36,7 @@ namespace ClubManagerPRO.ViewModels.Details
                     {
                         try
                         {
-                            Wod? wod = await DataService.GetWodAsync(WodDate != null ? DateOnly.Parse(WodDate) : DateOnly.FromDateTime(DateTime.Now));
-                            WodDetails = wod;
+                            WodDetails = await DataService.GetWodAsync(WodDate != null ? DateOnly.Parse(WodDate) : DateOnly.FromDateTime(DateTime.Now));
 
                             if (WodDetails == null)
                             {

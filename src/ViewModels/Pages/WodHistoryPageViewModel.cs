@@ -47,7 +47,7 @@ namespace ClubManagerPRO.ViewModels.Pages
                 { "WodDate", wod.DataPubblicazione.ToString() }
             };
 
-            await Shell.Current.GoToAsync($"WodDetailPage", true, param);
+            await Shell.Current.GoToAsync("WodDetailPage", true, param);
         }
         #endregion
     }
