@@ -32,11 +32,11 @@ namespace ClubManagerPRO.ViewModels.Pages
                 {
                     // A certificate is active only if its end date is after today in UTC; one
                     // ending today counts as expired.
-                    int state = (int)(c.DataFine > DateOnly.FromDateTime(DateTime.UtcNow) ? Constants.StateSubscription.Active : Constants.StateSubscription.Expired);
-                    c.StatoLbl = state == (int)Constants.StateSubscription.Active ? AppResources.Active : AppResources.Expired;
+                    var state = c.DataFine > DateOnly.FromDateTime(DateTime.UtcNow) ? Constants.StateSubscription.Active : Constants.StateSubscription.Expired;
+                    c.StatoLbl = state == Constants.StateSubscription.Active ? AppResources.Active : AppResources.Expired;
                     // The colour is looked up by the same state in the app resources; if the key
                     // is absent the certificate keeps its default colour.
-                    if (Application.Current!.Resources.TryGetValue(Constants.ColoriStatoAbbonamento[state], out object? color))
+                    if (Application.Current!.Resources.TryGetValue(Constants.ColoriStatoAbbonamento[(int)state], out object? color))
                         c.Colore = (Color)color;
                     CertificatesList.Add(c);
                 }
